@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using Song.Unity;
+using UnityEngine;
+
+/// <summary>
+/// Holds two material lists set in the inspector.
+/// </summary>
+public class MaterialsManager : SingletonScript<MaterialsManager>
+{
+    public List<Material> materials_1;
+    public List<Material> materials_2;
+}
