@@ -12,7 +12,7 @@ public abstract class AbsBarrier : MonoBehaviour
     {
         // Trigger contacts count only for colliders tagged Config.SOURCE_HIT, while solid
         // collisions pass through with no tag check.
-        if (collider.tag == Config.SOURCE_HIT) {
+        if (collider.tag == "Car") {
             OnCollide (collider);
         }		
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 public class AssetBundleLoader {
     public UnityEngine.Object Obj;
@@ -9,6 +10,36 @@ public class AssetBundleLoader {
     /// </summary>
     public IEnumerator LoadBundle<T> (string url, int version, string assetName, string assetPath) where T : UnityEngine.Object {
         Obj = null;
+
+        yield return AssetBundleDownloader.downloadAssetBundle (url, version);
+
+        var assetBundle = AssetBundleDownloader.getAssetBundle (url, version);
+        if (assetBundle == null)
+            yield break;
+        // A null or empty name selects the bundle's main asset.
+        if (assetName == string.Empty || assetName == null)
+            Obj = assetBundle.mainAsset;
+
+        else {
+            Obj = assetBundle.Load (assetName, typeof (T));
+
+        }
+
+        // Unload(false) releases the bundle data but keeps Obj and other loaded assets alive.
+        AssetBundleDownloader.Unload (url, version, false);
+    }
+}
+
+/// <summary>
+/// Keeps each downloaded bundle by url and version until Unload, so a bundle already held is not
+/// downloaded again.
+/// </summary>
+public static class AssetBundleDownloader {
+    static Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle> ();
+
+    public static IEnumerator downloadAssetBundle (string url, int version) {
+        if (getAssetBundle (url, version) != null)
+            yield break;
 
         WWW download;
         if (Caching.enabled) {
@@ -30,20 +61,23 @@ public class AssetBundleLoader {
             yield break;
         }
 
-        var assetBundle = download.assetBundle;
+        bundles[url + version] = download.assetBundle;
 
         download.Dispose ();
         download = null;
-        // A null or empty name selects the bundle's main asset.
-        if (assetName == string.Empty || assetName == null)
-            Obj = assetBundle.mainAsset;
+    }
 
-        else {
-            Obj = assetBundle.Load (assetName, typeof (T));
+    public static AssetBundle getAssetBundle (string url, int version) {
+        AssetBundle bundle;
+        bundles.TryGetValue (url + version, out bundle);
+        return bundle;
+    }
 
+    public static void Unload (string url, int version, bool allObjects) {
+        AssetBundle bundle = getAssetBundle (url, version);
+        if (bundle != null) {
+            bundle.Unload (allObjects);
+            bundles.Remove (url + version);
         }
-
-        // Unload(false) releases the bundle data but keeps Obj and other loaded assets alive.
-        assetBundle.Unload (false);
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using jalriNor.Unity;
+using Song.Unity;
 
 public class AssetManager : SingletonScript<AssetManager>
 {
@@ -17,7 +17,7 @@ public class AssetManager : SingletonScript<AssetManager>
    
     private Dictionary<string, List<string>> cachedManifest = new Dictionary<string, List<string>>();
 
-    protected override void Awake()
+    public override void Awake()
     {
         base.Awake();
         DontDestroyOnLoad(this.gameObject);

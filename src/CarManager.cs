@@ -7,7 +7,7 @@ using Game;
 using game.mode;
 using UI.UIForms;
 using jalriNor.Cs;
-using Brinenor.EventCenter;
+using Sd.EventCenter;
 using Song.Unity.UI;
 using SpeedCar.FingerInput;
 using System.Collections.Generic;
@@ -128,6 +128,7 @@ public class CarManager : MonoBehaviour
     {
         // Resting camera position that Reset restores.
         originCameraLocalPos = transMainCamera.transform.localPosition;
+        apperance.InitCarApperance();
     }
 
     public void Play()
@@ -183,7 +184,7 @@ public class CarManager : MonoBehaviour
         if (!curLevelSection.isBridge)
         {
             mapIdx++;
-            EventCenter.Broadcast(Brinenor.EventCenter.EventType.Bridges);
+            EventCenter.Broadcast(Sd.EventCenter.EventType.Bridges);
         }
     }
 
@@ -234,7 +235,7 @@ public class CarManager : MonoBehaviour
     public void SetCarLane(int lane)
     {
         Vector3 localPosition = carTrans.transform.localPosition;
-        if (curLevelSection.laneType == LevelSection.LAND_TYPE.L3)
+        if (curLevelSection.laneType == LevelSection.LaneType.L3)
         {
             // L3 roads allow lanes 0 to 3 with spacing of road width / 2; others allow 0 to 4 with
             // width / 3. For example, a width of 6 on L3 gives x of -3, 0, 3 and then 6, past the
@@ -245,7 +246,7 @@ public class CarManager : MonoBehaviour
         {
             lane = Mathf.Clamp(lane, 0, 4);
         }
-        localPosition.x = -curLevelSection.GetHalfRoadWidth() + curLevelSection.GetRoadWidth() / (curLevelSection.laneType == LevelSection.LAND_TYPE.L3 ? 2 : 3) * lane;
+        localPosition.x = -curLevelSection.GetHalfRoadWidth() + curLevelSection.GetRoadWidth() / (curLevelSection.laneType == LevelSection.LaneType.L3 ? 2 : 3) * lane;
         localPosition.y = 0.1f;
         if (tweenChangeLane != null)
         {

@@ -2,6 +2,7 @@ using Control;
 using Game;
 using Song.Debug;
 using Song.Unity;
+using Song.Unity.UI;
 using Song.Utils;
 using UI.UIForms;
 using UnityEngine;
@@ -128,7 +129,7 @@ public class DataManager
 
     private void UpdateDailyTask()
     {
-
+        SingletonScript<GameModel>.Instance.UpdateDailyTask();
     }
 
     /// <summary>

@@ -5,15 +5,12 @@ using jalriNor.Excel;
 using Song;
 using Song.Unity;
 using Song.Unity.UI;
-using SongUnity.Pool;
 using System;
 using System.Linq;
 using UnityEngine;
 using jalriNor;
 using jalriNor.Cs;
 using jalriNor.Devs;
-using jalriNor.Unity.Devs;
-using jalriNor.Unity.Devs.UI;
 using jalriNor.Unity.GameObjects;
 
 /// <summary>

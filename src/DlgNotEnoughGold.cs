@@ -3,7 +3,6 @@ using UnityEngine;
 using Song;
 using Song.Unity;
 using Song.Unity.UI;
-using SongUnity.Pool;
 
 /// <summary>
 /// Notice shown when gold is too low; the OK button closes it through the same path as the back

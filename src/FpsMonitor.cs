@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
-using sd;
 using brinenor.unity.extension;
-using jalriNor.Unity;
+using Song.Unity;
 
 public class FpsMonitor : SingletonScript<FpsMonitor>
 {

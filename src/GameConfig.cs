@@ -58,7 +58,7 @@ public class GameConfig : Singleton<GameConfig>
     /// <summary>
     /// 是否是测试模式
     /// </summary>
-    public static bool isTest = true;
+    public static bool isTest = false;
 
     /// <summary>
     /// 默认移动速度

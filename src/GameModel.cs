@@ -1,9 +1,6 @@
-using akcomn;
 using UnityEngine;
-using Song.ServiceFramework;
 using System;
 using System.Text.RegularExpressions;
-using jalriNor.CallbackSystem;
 using jalriNor.Datas.Sqlites.Orm;
 using Song;
 using player;

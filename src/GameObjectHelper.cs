@@ -268,7 +268,7 @@ public static class GameObjectHelper
 		
 		// Runs 50 ticks 0.02 apart, about one second, lowering sprite alpha from full toward zero
 		// over the run.
-		jalriNor.Unity.SingletonScript<Util.TimeHandler>.Instance.Default.Schedule(0.02f, 50, (time, totTime) => {
+		Song.Unity.SingletonScript<Util.TimeHandler>.Instance.Default.Schedule(0.02f, 50, (time, totTime) => {
 			
 			for (int i = 0 ; i < ws.Length; ++i) {
 				Color c = ws[i].color;

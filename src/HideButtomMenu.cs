@@ -2,7 +2,6 @@ using UnityEngine;
 using Platform;
 
 using DG.Tweening;
-using ss;
 using brinenor.unity.extension;
 
 

@@ -7,12 +7,11 @@ using Car;
 using jalriNor.Cs;
 using jalriNor.Unity;
 using Song.Unity;
-using DorraTo.Extensions;
 using Level;
-using jalriNor.Unity.Extensions;
 using DorraTo.UnityExtension;
 using jalriNor.Unity.GameObjects;
 using Barrier;
+using Dreamteck.Splines;
 
 public class LevelSection : SimpleSplineUser
 {

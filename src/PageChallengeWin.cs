@@ -1,14 +1,12 @@
 using UnityEngine;
 using Song.Unity.UI;
-using jalriNor.Unity.UI.Fonts;
 using Song.Unity;
 using DG.Tweening;
 using Control;
 using player.Util.ngui;
 using Song.Doodle;
 using jalriNor.Excel;
-using player.Util.tween;
-using Game.Sound;
+using jalriNor.Cs;
 using System;
 using UI;
 using player.Util;

@@ -1,13 +1,12 @@
 using Control;
 using DG.Tweening;
-using DoodleDevilRay;
 using Song.Doodle;
 using Song.Unity;
 using Song.Unity.UI;
 using Song.Utils;
 using System.Collections.Generic;
 using jalriNor.Unity.GameObjects;
-using UnityEngine;using UIEventListener = jalriNor.Unity.GameObjects.UIEventListener;
+using UnityEngine;
 
 public class PageMain_B : FullScreenUIForm
 {

@@ -1,17 +1,14 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Game.DBHelper;
 using Game;
 using yX;
 using jalriNor.Cs;
 using jalriNor.Excel;
 using DBHelper;
 using Car;
-using Doodle;
 using Control;
 using UI.UIForms;
-using UnityEngine.SocialPlatforms;
 using player.Util.ngui;
 using Song.Doodle;
 using Song.Unity;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using game;
 using Song.Unity;
-using Song.Unity.DataStruct;
 using Song.Unity.UI;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using DoodlePlatform;
 using game;
 using game.mode;
 using UnityEngine;

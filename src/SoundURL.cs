@@ -1,5 +1,4 @@
 using UnityEngine;
-using yL.Sound;
 using jalriNor.Cs;
 
 /// <summary>

@@ -11,7 +11,7 @@ public class TimeAcc
     bool oneShot;
     public bool active;
 
-    public TimeAcc(float duration, bool oneShot)
+    public TimeAcc(float duration, bool oneShot = false)
     {
         this.duration = duration;
         this.oneShot = oneShot;

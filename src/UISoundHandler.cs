@@ -1,7 +1,6 @@
 using UnityEngine;
 using Song.Unity;
 using jalriNor.UI;
-using DoodlePlatform;
 
 public class UISoundHandler : MonoBehaviour
 {

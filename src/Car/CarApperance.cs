@@ -11,7 +11,6 @@ using UnityEngine;
 using jalriNor.Cs;
 using jalriNor.Excel;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Unity.UI;
 
 namespace Car
 {

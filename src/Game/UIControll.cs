@@ -1,7 +1,6 @@
 using player.Util.ngui;
 using DorraTo.ScreenEffect;
 using brinenor.unity.@extension;
-using SdUtil;
 using UnityEngine;
 
 namespace Game

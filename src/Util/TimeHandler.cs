@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using jalriNor.Unity;
+using Song.Unity;
 
 namespace Util
 {

@@ -3,6 +3,7 @@ using Song.Unity.UI;
 using Control;
 using Song.Unity;
 using jalriNor.Cs;
+using jalriNor.Unity.GameObjects;
 
 namespace UI.UIForms
 {

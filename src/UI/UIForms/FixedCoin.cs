@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Song.Unity.UI;
 using jalriNor.Cs;
+using jalriNor.Unity.GameObjects;
 using DG.Tweening;
 using Song;
 using Control;

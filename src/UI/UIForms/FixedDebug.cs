@@ -1,6 +1,5 @@
 using UnityEngine;
 using UI;
-using UI.Control.Dialog;
 using Song.Unity.UI;
 using Control;
 using jalriNor.Unity.GameObjects;

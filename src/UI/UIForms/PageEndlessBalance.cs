@@ -3,7 +3,6 @@ namespace UI.UIForms {
     using player.Util.ngui;
     using Song.Doodle;
     using Song.Unity;
-    using Song.Unity.Device;
     using Song.Unity.GameObjects;
     using Song.Unity.UI;
     using jalriNor.Cs;

@@ -2,7 +2,6 @@ namespace UI.UIForms {
     using DG.Tweening;
     using Song.Doodle;
     using Song.Unity;
-    using Song.Unity.Device;
     using Song.Unity.UI;
     using jalriNor.Cs;
 

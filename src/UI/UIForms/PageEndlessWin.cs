@@ -3,7 +3,6 @@ namespace UI.UIForms {
     using jalriNor.Cs;
     using Song.Doodle;
     using Song.Unity;
-    using Song.Unity.Device;
     using Sd.EventCenter;
 
     using Song.Unity.UI;

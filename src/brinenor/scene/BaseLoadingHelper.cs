@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using jalriNor.Unity;
+using Song.Unity;
 using Object = UnityEngine.Object;
 
 namespace brinenor.scene {

@@ -5,9 +5,8 @@ using Song.Unity.UI;
 using UnityEngine;
 using DorraTo;
 using jalriNor.Unity;
-using yX.Math;
+using Song.Unity;
 using yX.Devs;
-using sd;
 namespace brinenor.scene
 {
     /// <summary>

@@ -60,7 +60,7 @@ namespace brinenor.ui
             if (openAnimation)
             {
                 // The dialog scales up from 0.5 to 1 over 0.1 seconds each time it is shown.
-                GameObject.AddScaleTween(0.5f, 1, 0.1f, UITweener.Style.Once,onFinish: OnShowAnimationFinished);
+                GameObject.AddScaleTween(0.5f, 1, 0.1f, UITweener.Style.Once,onFinished: OnShowAnimationFinished);
             }
         }
 

@@ -2,11 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using jalriNor.Unity;
 using Song.Unity.GameObjects;
-using yX.Collection;
 using yX.Devs;
-using yX.Math;
-using jalriNor.Unity.UI;
-using yX.Time;
 using DorraTo;
 using System;
 namespace brinenor.ui

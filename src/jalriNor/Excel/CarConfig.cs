@@ -1,4 +1,3 @@
-using Song.ServiceFramework;
 using System;
 using jalriNor.Datas.Sqlites.Orm.Attributes;
 using jalriNor.Datas.Sqlites.Orm;

@@ -1,4 +1,3 @@
-using sd.lib.ioc;
 using UnityEngine;
 
 namespace brinenor.unity.extension

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Inspector label for an enum field; order lists the enum values in the order they are offered.
+/// </summary>
+public class EnumLabelAttribute : PropertyAttribute
+{
+    public string label;
+    public int[] order;
+
+    public EnumLabelAttribute(string label, int[] order)
+    {
+        this.label = label;
+        this.order = order;
+    }
+}

@@ -1,0 +1,9 @@
+namespace brinenor.ui
+{
+    public enum PageType
+    {
+        FullScreen,
+        Dialogue,
+        Anchor
+    }
+}

@@ -1,0 +1,15 @@
+namespace jalriNor.Cs.Expressions
+{
+    /// <summary>
+    /// Base of an expression of value type T, built from its expression string.
+    /// </summary>
+    public abstract class AbsValueExpression<T>
+    {
+        protected string expressionStr;
+
+        public AbsValueExpression(string expressionStr)
+        {
+            this.expressionStr = expressionStr;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace jalriNor.Cs.Expressions
+{
+    /// <summary>
+    /// Base of a yX expression of value type T, built from its expression string.
+    /// </summary>
+    public abstract class AbsYxValueExpression<T>
+    {
+        protected string expressionStr;
+
+        public AbsYxValueExpression(string expressionStr)
+        {
+            this.expressionStr = expressionStr;
+        }
+    }
+}

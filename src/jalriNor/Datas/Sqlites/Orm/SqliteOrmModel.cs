@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Data.Sqlite;
+using UnityEngine;
+using jalriNor.Datas.Sqlites.Orm.Attributes;
+
+namespace jalriNor.Datas.Sqlites.Orm
+{
+    /// <summary>
+    /// A SQLite database under Application.persistentDataPath with one table per row class, named
+    /// after the class. Opening it runs the generator, so the config tables are always current.
+    /// </summary>
+    public abstract class SqliteOrmModel
+    {
+        private readonly SqliteConnection connection;
+
+        protected SqliteOrmModel()
+        {
+            var path = Path.Combine(Application.persistentDataPath, GetDbName());
+            connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path }.ToString());
+            connection.Open();
+            NewGenerator().Generate(connection);
+        }
+
+        protected abstract string GetDbName();
+
+        protected abstract Generator NewGenerator();
+
+        /// <summary>
+        /// Every row of T's table, in the order the rows were added. Each call reads fresh
+        /// objects, so a change counts only once it is written back with Update.
+        /// </summary>
+        public List<T> SelectAll<T>() where T : new()
+        {
+            var table = Table.Of(typeof(T));
+            var list = new List<T>();
+            using (var command = Table.Command(connection, table.selectSql, null, null))
+            using (var reader = command.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    object row = new T();
+                    for (int i = 0; i < table.columns.Count; i++)
+                    {
+                        table.Set(row, table.columns[i], reader.GetValue(i));
+                    }
+                    list.Add((T)row);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Writes every column of the row with the same key.
+        /// </summary>
+        public void Update<T>(T row)
+        {
+            var table = Table.Of(typeof(T));
+            Table.Execute(connection, table.updateSql, table, row);
+        }
+    }
+
+    /// <summary>
+    /// The columns of one row class, found by reflection, and the SQL built from them. Values
+    /// always go in as parameters.
+    /// </summary>
+    internal class Table
+    {
+        private static readonly Dictionary<Type, Table> cache = new Dictionary<Type, Table>();
+
+        public readonly List<MemberInfo> columns = new List<MemberInfo>();
+        public readonly string createSql;
+        public readonly string upsertSql;
+        public readonly string updateSql;
+        public readonly string selectSql;
+
+        public static Table Of(Type type)
+        {
+            Table table;
+            if (!cache.TryGetValue(type, out table))
+            {
+                table = new Table(type);
+                cache[type] = table;
+            }
+            return table;
+        }
+
+        private Table(Type type)
+        {
+            var members = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Cast<MemberInfo>()
+                .Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetCustomAttribute<ColumnAttribute>() != null));
+            string key = null;
+            var upgrades = new List<string>();
+            foreach (var m in members)
+            {
+                var attr = m.GetCustomAttribute<ColumnAttribute>();
+                if (attr != null && attr.Ignore)
+                {
+                    continue;
+                }
+                columns.Add(m);
+                if (attr != null && attr.IsPrimaryKey)
+                {
+                    key = m.Name;
+                }
+                else if (attr != null && attr.Upgrade)
+                {
+                    upgrades.Add(string.Format("\"{0}\"=excluded.\"{0}\"", m.Name));
+                }
+            }
+            var names = string.Join(",", columns.Select(m => "\"" + m.Name + "\""));
+            var defs = columns.Select(m => string.Format("\"{0}\" {1}{2}", m.Name, SqlType(TypeOf(m)), m.Name == key ? " PRIMARY KEY" : ""));
+            createSql = string.Format("CREATE TABLE IF NOT EXISTS \"{0}\" ({1})", type.Name, string.Join(",", defs));
+            upsertSql = string.Format("INSERT INTO \"{0}\" ({1}) VALUES ({2}) ON CONFLICT(\"{3}\") DO {4}", type.Name, names,
+                string.Join(",", columns.Select(m => "@" + m.Name)), key,
+                upgrades.Count > 0 ? "UPDATE SET " + string.Join(",", upgrades) : "NOTHING");
+            updateSql = string.Format("UPDATE \"{0}\" SET {1} WHERE \"{2}\"=@{2}", type.Name,
+                string.Join(",", columns.Where(m => m.Name != key).Select(m => string.Format("\"{0}\"=@{0}", m.Name))), key);
+            selectSql = string.Format("SELECT {0} FROM \"{1}\" ORDER BY rowid", names, type.Name);
+        }
+
+        private static string SqlType(Type t)
+        {
+            if (t == typeof(string)) return "TEXT";
+            if (t == typeof(float) || t == typeof(double)) return "REAL";
+            return "INTEGER";
+        }
+
+        private static Type TypeOf(MemberInfo m)
+        {
+            return m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
+        }
+
+        private static object Get(object row, MemberInfo m)
+        {
+            return m is FieldInfo ? ((FieldInfo)m).GetValue(row) : ((PropertyInfo)m).GetValue(row);
+        }
+
+        public void Set(object row, MemberInfo m, object value)
+        {
+            value = value is DBNull ? null : Convert.ChangeType(value, TypeOf(m));
+            if (m is FieldInfo)
+            {
+                ((FieldInfo)m).SetValue(row, value);
+            }
+            else
+            {
+                ((PropertyInfo)m).SetValue(row, value);
+            }
+        }
+
+        /// <summary>
+        /// A command for sql; with a row, every column of it is bound as @name.
+        /// </summary>
+        public static SqliteCommand Command(SqliteConnection connection, string sql, Table table, object row)
+        {
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            if (row != null)
+            {
+                foreach (var m in table.columns)
+                {
+                    command.Parameters.AddWithValue("@" + m.Name, Get(row, m) ?? DBNull.Value);
+                }
+            }
+            return command;
+        }
+
+        public static void Execute(SqliteConnection connection, string sql, Table table = null, object row = null)
+        {
+            using (var command = Command(connection, sql, table, row))
+            {
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+}

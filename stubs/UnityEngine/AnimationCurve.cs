@@ -1,0 +1,90 @@
+// Stand-in for UnityEngine.AnimationCurve and Keyframe (Unity engine): a real curve, Hermite between keys, clamped outside.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct Keyframe
+    {
+        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+        public Keyframe(float time, float value, float inTangent, float outTangent)
+        {
+            this.time = time;
+            this.value = value;
+            this.inTangent = inTangent;
+            this.outTangent = outTangent;
+        }
+
+        public float time { get; set; }
+        public float value { get; set; }
+        public float inTangent { get; set; }
+        public float outTangent { get; set; }
+    }
+
+    [Serializable]
+    public class AnimationCurve
+    {
+        List<Keyframe> m_Keys = new List<Keyframe>();
+
+        public AnimationCurve() { }
+
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+        public Keyframe[] keys
+        {
+            get { return m_Keys.ToArray(); }
+            set
+            {
+                m_Keys.Clear();
+                m_Keys.AddRange(value);
+                m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
+            }
+        }
+
+        public int length { get { return m_Keys.Count; } }
+
+        public Keyframe this[int index] { get { return m_Keys[index]; } }
+
+        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
+
+        public int AddKey(Keyframe key)
+        {
+            int i = 0;
+            while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
+            if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
+            m_Keys.Insert(i, key);
+            return i;
+        }
+
+        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
+
+        public float Evaluate(float time)
+        {
+            int n = m_Keys.Count;
+            if (n == 0) return 0f;
+            if (time <= m_Keys[0].time) return m_Keys[0].value;
+            if (time >= m_Keys[n - 1].time) return m_Keys[n - 1].value;
+            int i = 1;
+            while (m_Keys[i].time < time) i++;
+            Keyframe k0 = m_Keys[i - 1], k1 = m_Keys[i];
+            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
+            float dt = k1.time - k0.time;
+            float s = (time - k0.time) / dt;
+            float s2 = s * s, s3 = s2 * s;
+            return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * dt * k0.outTangent
+                + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;
+        }
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+        }
+
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+        }
+    }
+}

@@ -1,0 +1,154 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using brinenor.scene;
+using brinenor.util.time;
+using Config.JsonConfig;
+using Song.Unity;
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class BaseLibraryTests
+{
+    class TestLoadingHelper : BaseLoadingHelper<TestLoadingHelper>
+    {
+    }
+
+    static IEnumerator TwoSteps(List<string> log)
+    {
+        log.Add("step1");
+        yield return null;
+        log.Add("step2");
+        yield return null;
+    }
+
+    [Fact]
+    public void LoadingHelperRunsProcessesInOrderAndWeighsProgress()
+    {
+        UnityPlayer.Reset();
+        var log = new List<string>();
+        var helper = TestLoadingHelper.Instance;
+        helper.AddProcess(() => log.Add("delegate"));
+        helper.AddProcess(TwoSteps(log));
+
+        var run = helper.PreLoad();
+        var progress = new List<float>();
+        while (run.MoveNext())
+        {
+            progress.Add(helper.Progress);
+        }
+
+        Assert.Equal(new[] { "delegate", "step1", "step2" }, log);
+        // The delegate is half of the weight; the coroutine counts only once it has ended.
+        Assert.Equal(new[] { 0.5f, 0.5f, 0.5f, 1f }, progress);
+        Assert.Equal(1f, helper.Progress);
+    }
+
+    static long LocalSeconds(int day, int hour, int minute)
+    {
+        return TimeHelper.DateTime2JavaUtcSecond(new DateTime(2020, 3, day, hour, minute, 0, DateTimeKind.Local).ToUniversalTime());
+    }
+
+    [Fact]
+    public void TimeHelperCountsLocalDaysAndFormats()
+    {
+        UnityPlayer.Reset();
+        Assert.Equal(1, TimeHelper.GapDay(LocalSeconds(1, 23, 59), LocalSeconds(2, 0, 1)));
+        Assert.Equal(3, TimeHelper.GapDay(LocalSeconds(5, 12, 0), LocalSeconds(2, 12, 0)));
+        Assert.True(TimeHelper.IsTheSameLocalDay(LocalSeconds(1, 0, 1), LocalSeconds(1, 23, 59)));
+        Assert.False(TimeHelper.IsTheSameUtcDay(86399, 86400));
+        Assert.Equal(3661, TimeHelper.TimeSecondsElapsedToday(86400 + 3661));
+        Assert.Equal("01:02:05", TimeHelper.FormatTime000000(3725));
+    }
+
+    [Fact]
+    public void TimeHandlerRunsEachCycleThenDropsTheEvent()
+    {
+        UnityPlayer.Reset();
+        var manager = TimeHandler.Instance.Default;
+        var finished = new List<int>();
+        int allHandled = 0;
+        manager.Schedule(0.25f, 3, null, (cur, tot) => finished.Add(cur), () => allHandled++);
+
+        UnityPlayer.RunSeconds(0.6f);
+        Assert.Equal(new[] { 0, 1 }, finished);
+        UnityPlayer.RunSeconds(0.5f);
+        Assert.Equal(new[] { 0, 1, 2 }, finished);
+        Assert.Equal(1, allHandled);
+        Assert.Equal(0, manager.queSize);
+    }
+
+    [Fact]
+    public void TimeHandlerDelayFiresOnceAndCancelStopsIt()
+    {
+        UnityPlayer.Reset();
+        var manager = TimeHandler.Instance.Default;
+        int fired = 0, cancelledFired = 0;
+        manager.ScheduleDelay(0.5f, () => fired++);
+        var cancelled = manager.ScheduleDelay(0.5f, () => cancelledFired++);
+
+        UnityPlayer.RunSeconds(0.3f);
+        cancelled.Cancel();
+        Assert.Equal(0, fired);
+        UnityPlayer.RunSeconds(1f);
+        Assert.Equal(1, fired);
+        Assert.Equal(0, cancelledFired);
+    }
+
+    [Fact]
+    public void TimeHandlerPausedEventAddsNoTime()
+    {
+        UnityPlayer.Reset();
+        float acc = 0;
+        var eve = TimeHandler.Instance.Default.ScheduleOnFrameUpdate(t => acc = t);
+        UnityPlayer.RunSeconds(0.5f);
+        eve.Pause();
+        float atPause = acc;
+        UnityPlayer.RunSeconds(0.5f);
+        Assert.Equal(atPause, acc);
+        eve.Resume();
+        UnityPlayer.RunSeconds(0.5f);
+        Assert.InRange(acc, atPause + 0.45f, atPause + 0.55f);
+    }
+
+    [Fact]
+    public void MessageCenterDeliversToListenersUntilRemoved()
+    {
+        UnityPlayer.Reset();
+        var got = new List<object>();
+        MessageCenter.DelMessageDelivery listener = kv => got.Add(kv.Values);
+        MessageCenter.AddMsgListener("test_progress", listener);
+        MessageCenter.SendMessage("test_progress", new KeyValuesUpdate("value", 0.5f));
+        MessageCenter.SendMessage("test_other", new KeyValuesUpdate("value", 1f));
+        MessageCenter.RemoveMsgListener("test_progress", listener);
+        MessageCenter.SendMessage("test_progress", new KeyValuesUpdate("value", 0.7f));
+
+        Assert.Equal(new object[] { 0.5f }, got);
+    }
+
+    [Fact]
+    public void JsonConfigLoadsTheSheetsAndFindsBeans()
+    {
+        UnityPlayer.Reset();
+        var config = JsonConfig.Instance;
+
+        Assert.Equal(2, config.tailJson.GetBean("tail2").count);
+        Assert.Equal(0.35, config.carJson.GetBean("car2").x, 3);
+        Assert.Null(config.carJson.GetBean("none"));
+        Assert.Equal(new[] { "Map1_2", "Map2_1", "Map3_1" }, config.endlessJson.GetMaps(1));
+        // Past the sheet the maps are generated: one per started block of five ids.
+        Assert.Equal(3, config.endlessJson.GetMaps(12).Length);
+    }
+
+    [Fact]
+    public void MalformedSheetFailsConstruction()
+    {
+        UnityPlayer.Reset();
+        string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "TechConfig");
+        File.WriteAllText(Path.Combine(dir, "#TestBad.json"), "[{\"ID\": \"1\", \"count\": ");
+
+        Assert.ThrowsAny<LitJson.JsonException>(() => new TailJsonConfig("TechConfig/#TestBad"));
+    }
+}
