@@ -66,6 +66,11 @@ namespace UnityEngine
             return m_Children[index];
         }
 
+        public int GetSiblingIndex()
+        {
+            return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
+        }
+
         public IEnumerator GetEnumerator()
         {
             return m_Children.ToArray().GetEnumerator();
