@@ -1,7 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using Song.Unity.GameObjects;
 using Song.Unity.UI;
 using UnityEngine;
@@ -9,32 +5,12 @@ using Xunit;
 
 public class UiTests
 {
-    static void Fresh()
-    {
-        UnityPlayer.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-            Path.Combine(Path.GetTempPath(), "speedcar-ui-" + Guid.NewGuid().ToString("N")));
-    }
-
     /// <summary>
-    /// Registers the UI Root and the UIConfig forms as the host does and places "_UIManager".
+    /// The host's prefabs and the UI manager as the "_LaunchGame" scene places it.
     /// </summary>
     static UIManager StartUi()
     {
-        UnityPlayer.RegisterPrefab("Prefabs/UIPrefab/UI Root", root =>
-        {
-            root.tag = "UIRoot";
-            foreach (string child in new[] { "Camera", "Normal", "Fixed", "PopUp", "_ScriptMgr", "TopCamera" })
-                new GameObject(child).transform.parent = root.transform;
-            root.transform.Find("Camera").gameObject.AddComponent<Camera>();
-        });
-        foreach (FieldInfo field in typeof(UIConfig).GetFields())
-        {
-            string name = (string)field.GetValue(null);
-            string cls = name == "FixedLoading" ? "FixedLoadingPage" : name == "DlgPause" ? "PagePause" : name;
-            Type type = typeof(UIConfig).Assembly.GetTypes().First(t => t.Name == cls);
-            UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + name, go => go.AddComponent(type));
-        }
+        Host.HostSetup.Register();
         new GameObject("_UIManager").AddComponent<SpeedCarUIManager>();
         return UIManager.Instance;
     }
@@ -42,7 +18,7 @@ public class UiTests
     [Fact]
     public void PoolObtainReleaseGrowTest()
     {
-        Fresh();
+        TestHost.Fresh();
         var mgr = ObjectPoolMgr.Instance;
         var pool = GameObject.Find("EndPointPool").GetComponent<ObjectPool>();
         GameObject first = mgr.GetObj("EndPoint");
@@ -66,7 +42,7 @@ public class UiTests
     [Fact]
     public void UiNavigationTest()
     {
-        Fresh();
+        TestHost.Fresh();
         UIManager ui = StartUi();
         Assert.False(ui.GetPage("FixedLoading").IsClose());
 

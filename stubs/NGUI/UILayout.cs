@@ -64,15 +64,22 @@ public class UISlider : MonoBehaviour
 public class UIScrollView : MonoBehaviour
 {
     Vector3 mStartPos;
+    UIPanel mPanel;
 
     /// <summary>The panel the view clips with (added when the object has none, as NGUI requires one).</summary>
-    public UIPanel panel { get; private set; }
+    public UIPanel panel
+    {
+        get
+        {
+            if (mPanel == null) mPanel = GetComponent<UIPanel>();
+            if (mPanel == null) mPanel = gameObject.AddComponent<UIPanel>();
+            return mPanel;
+        }
+    }
 
     void Awake()
     {
         mStartPos = transform.localPosition;
-        panel = GetComponent<UIPanel>();
-        if (panel == null) panel = gameObject.AddComponent<UIPanel>();
     }
 
     /// <summary>Scrolls back to the start: the first position and no clip offset.</summary>

@@ -39,7 +39,7 @@ public abstract class UITweener : MonoBehaviour
         set { mFactor = Mathf.Clamp01(value); }
     }
 
-    protected virtual void Update()
+    void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         mFactor += (duration > 0f ? delta / duration : 1f) * mDirection;
