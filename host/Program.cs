@@ -102,7 +102,8 @@ namespace Host
         /// <summary>
         /// A tap on NAME, as NGUI delivers it: the OnClick message to the element. An element that
         /// the code never looked up stands for an authored button of the topmost shown form (or of
-        /// FORM in FORM/NAME): it gets the NGUIClick that the form's InitButtons wires.
+        /// FORM in FORM/NAME): its NGUIClick is wired to the form, as the form's InitButtons wires
+        /// the authored buttons.
         /// </summary>
         public static bool Click(string name)
         {
@@ -120,10 +121,11 @@ namespace Host
             if (button == null)
                 button = form.transform.Find(name);
             var go = button.gameObject;
-            if (go.GetComponents<NGUIClick>().Length == 0 && go.GetComponents<UIEventListener>().Length == 0 && go.GetComponents<UIButton>().Length == 0)
+            if (go.GetComponents<UIEventListener>().Length == 0 && go.GetComponents<UIButton>().Length == 0)
             {
-                var click = go.AddComponent<NGUIClick>();
-                click.onOriginClick += form.OnClick;
+                var click = go.GetComponents<NGUIClick>().FirstOrDefault() ?? go.AddComponent<NGUIClick>();
+                if (click.onOriginClick == null && click.onClick == null)
+                    click.onOriginClick += form.OnClick;
             }
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             return true;
