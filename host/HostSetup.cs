@@ -25,7 +25,10 @@ namespace Host
             UnityPlayer.RegisterScene("_LaunchGame", () =>
             {
                 Root("GameLaunch").AddComponent<GameLaunch>();
-                Root("SpeedCarUnityHandler").AddComponent<SpeedCarUnityHandler>();
+                // Kept across loads, so the platform's later messages (server time, purchases) still reach it.
+                var unityHandler = Root("SpeedCarUnityHandler");
+                unityHandler.AddComponent<DorraTo.UnityExtension.DontDestoryGameObject>();
+                unityHandler.AddComponent<SpeedCarUnityHandler>();
                 Root("_UnityHandler").AddComponent<UnityHandler>();
                 // The scene switch shows the loading page before "playing" loads, so the UI
                 // manager starts here and is kept across loads.
@@ -46,6 +49,9 @@ namespace Host
                 Root("BlockManager").AddComponent<BlockManager>();
                 Root("SpeedCarFingerInput").AddComponent<SpeedCarFingerInput>();
                 Root("skybox01");
+                // The skin preview light the shop and the new-skin dialog switch on.
+                var light = Root("_LightManager").AddComponent<LightManager>();
+                light.skinCarLight = light.transform.Find("SkinCarLight").gameObject.AddComponent<Light>();
             });
             UnityPlayer.RegisterPrefab("Prefabs/UIPrefab/UI Root", root =>
             {
@@ -62,6 +68,43 @@ namespace Host
                 var form = forms.First(t => t.Name == className);
                 UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + name, go => go.AddComponent(form));
             }
+            // The daily task dialog's row prefabs, set in its inspector.
+            UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + UIConfig.DlgDailyTask, go =>
+            {
+                var dailyTask = go.AddComponent<UI.UIForms.DlgDailyTask>();
+                dailyTask.prefabFull = Resources.Load<GameObject>("Prefabs/UIItem/DailyTaskFull");
+                dailyTask.prefabMin = Resources.Load<GameObject>("Prefabs/UIItem/DailyTaskMin");
+            });
+            UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + UIConfig.PageSkin, go =>
+            {
+                go.AddComponent<PageSkin>();
+                SkinDisplays(go);
+                go.transform.Find("skin_info/lb_used").gameObject.AddComponent<UILabel>().text = "USED";
+            });
+            UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + UIConfig.DlgNewSkinUnlock, go =>
+            {
+                go.AddComponent<DlgNewSkinUnlock>();
+                SkinDisplays(go);
+            });
+            // The preview roads (RoadConfig.uiPath) are drawn with a material the shop tints.
+            foreach (var road in new[] { "road1", "road2", "road3" })
+                UnityPlayer.RegisterPrefab("Prefabs/UIRoad/" + road, go => go.AddComponent<MeshRenderer>().sharedMaterial = new Material());
+        }
+
+        /// <summary>
+        /// The 3D previews of the skin shop and the new-skin dialog: a car stage, and a road stage
+        /// with its car container and its middle, left and right trail renderers.
+        /// </summary>
+        static void SkinDisplays(GameObject form)
+        {
+            form.transform.Find("display_car").gameObject.AddComponent<DisplayCar>();
+            var road = form.transform.Find("display_road").gameObject.AddComponent<DisplayRoad>();
+            road.containerCar = road.transform.Find("container_car");
+            var tails = new[] { "tail_mid", "tail_left", "tail_right" }.Select(n => road.transform.Find(n).gameObject).ToArray();
+            road.tailRendererMid = tails[0].AddComponent<MeshRenderer>();
+            road.tailRendererLeft = tails[1].AddComponent<MeshRenderer>();
+            road.tailRendererRight = tails[2].AddComponent<MeshRenderer>();
+            road.cachedTail = tails.Select(t => t.AddComponent<Car.CachedMaterialColor>()).ToArray();
         }
 
         /// <summary>A scene root object standing for authored content.</summary>

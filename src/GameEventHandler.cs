@@ -11,6 +11,6 @@ public class GameEventHandler : SingletonScript<GameEventHandler>
     public void Notify(GameEvent gameEvent, params object[] args)
     {
         SoundManager.Instance.OnGameEvent(gameEvent);
-        SingletonScript<GameManager>.Instance.currentGameMode.OnGameEvent(gameEvent, args);
+        SingletonScript<GameManager>.Instance.currentGameMode.OnGameEvent(gameEvent);
     }
 }

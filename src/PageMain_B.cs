@@ -178,6 +178,15 @@ public class PageMain_B : FullScreenUIForm
             {
                 SeqShowReward();
             }
+            else if (this.firstShowRate && this.IsRateLoginCount())
+            {
+                this.firstShowRate = false;
+                UIManager.Instance.Show("DlgRate");
+            }
+            else
+            {
+                this.PopDailyTask();
+            }
         }
         
         this.btnAdTest.SetActive(DoodlePlatform.isOpenAdTest());

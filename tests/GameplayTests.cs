@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Car;
@@ -15,35 +14,22 @@ using Xunit;
 public class GameplayTests
 {
     /// <summary>
-    /// The "playing" scene with the objects the run finds by name, tag or singleton, and the first
-    /// endless map with a blue and a red barrier in the middle lane. Until host/ registers the
-    /// scene this sets up only what the run needs.
+    /// The host's prefabs, and a "playing" scene with the parts a run needs that host/ does not
+    /// place yet (the car's inspector wiring, the maps and track pieces, which are authored
+    /// content): the endless maps each get a blue and a red barrier in the middle lane.
     /// </summary>
     static void StartPlaying()
     {
-        UnityPlayer.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-            Path.Combine(Path.GetTempPath(), "speedcar-game-" + Guid.NewGuid().ToString("N")));
+        TestHost.Fresh();
+        Host.HostSetup.Register();
         Singleton<GlobalData>.Instance.isFromLaunch = true;
-        UnityPlayer.RegisterPrefab("Prefabs/UIPrefab/UI Root", root =>
-        {
-            root.tag = "UIRoot";
-            foreach (string child in new[] { "Camera", "Normal", "Fixed", "PopUp", "_ScriptMgr", "TopCamera" })
-                new GameObject(child).transform.parent = root.transform;
-            root.transform.Find("Camera").gameObject.AddComponent<Camera>();
-        });
-        foreach (FieldInfo field in typeof(UIConfig).GetFields())
-        {
-            string name = (string)field.GetValue(null);
-            string cls = name == "FixedLoading" ? "FixedLoadingPage" : name == "DlgPause" ? "PagePause" : name;
-            Type type = typeof(UIConfig).Assembly.GetTypes().First(t => t.Name == cls);
-            UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + name, go => go.AddComponent(type));
-        }
         foreach (string map in Config.JsonConfig.JsonConfig.Instance.endlessJson.GetMaps(0))
             UnityPlayer.RegisterPrefab("Prefabs/Map/" + map, go =>
             {
                 go.AddComponent<Map>();
-                go.AddComponent<SplineComputer>().SetPoints(new[] { new SplinePoint(Vector3.zero), new SplinePoint(new Vector3(0, 0, 600)) });
+                var road = go.AddComponent<SplineComputer>();
+                road.space = SplineComputer.Space.Local;
+                road.SetPoints(new[] { new SplinePoint(Vector3.zero), new SplinePoint(new Vector3(0, 0, 600)) });
                 go.AddComponent<MeshRenderer>().sharedMaterial = new Material();
                 var section = go.AddComponent<LevelSection>();
                 // Unity's serializer gives a component empty lists.

@@ -1,26 +1,16 @@
 // Stand-in for UnityEngine.AndroidJavaObject and AndroidJavaClass (Unity engine): the Java bridge exists but
 // reaches no Java side; calls return default values. Application.platform is not Android, so the game does not call it.
-using System;
-
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args) { }
-
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
-        public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T Get<T>(string fieldName) { return default(T); }
-        public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName) { return default(T); }
-        public void SetStatic<T>(string fieldName, T val) { }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className) { }
+        public AndroidJavaClass(string className) { }
     }
 }

@@ -169,7 +169,7 @@ namespace game.mode
             SingletonScript<GameManager>.Instance.OnWin();
         }
 
-        public virtual void OnGameEvent(GameEvent gameEvent, object[] args)
+        public virtual void OnGameEvent(GameEvent gameEvent)
         {
             switch (gameEvent)
             {
