@@ -75,6 +75,20 @@ namespace Host
                 dailyTask.prefabFull = Resources.Load<GameObject>("Prefabs/UIItem/DailyTaskFull");
                 dailyTask.prefabMin = Resources.Load<GameObject>("Prefabs/UIItem/DailyTaskMin");
             });
+            // A full row: per coin task a progress bar and a state switch (current, claimed,
+            // locked); the car prize's switch (open, locked, claimed, claimable).
+            UnityPlayer.RegisterPrefab("Prefabs/UIItem/DailyTaskFull", row =>
+            {
+                foreach (var name in new[] { "gp_1", "gp_2" })
+                {
+                    var task = row.transform.Find(name);
+                    var progress = task.Find("gp_progress_bg").gameObject;
+                    progress.AddComponent<UISlider>().backgroundWidget = progress.AddComponent<UISprite>();
+                    task.gameObject.AddComponent<UIControll>().groups = Groups(task, "gp_current", "gp_claimed", "btn_unlock_ad");
+                }
+                var car = row.transform.Find("gp_3");
+                car.gameObject.AddComponent<UIControll>().groups = Groups(car, "gp_open", "gp_lock", "gp_claimed", "gp_claimable");
+            });
             UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + UIConfig.PageSkin, go =>
             {
                 go.AddComponent<PageSkin>();
@@ -85,6 +99,19 @@ namespace Host
             {
                 go.AddComponent<DlgNewSkinUnlock>();
                 SkinDisplays(go);
+            });
+            // Unity's serializer gives the shop dialog's label lists empty; each buy button holds
+            // its product's labels.
+            UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + UIConfig.DlgIAP, go =>
+            {
+                var iap = go.AddComponent<DlgIAP>();
+                iap.contexts = new System.Collections.Generic.List<UILabel>();
+                iap.prices = new System.Collections.Generic.List<UILabel>();
+                for (int i = 1; i <= 5; i++)
+                {
+                    go.transform.Find("Shop_buy_" + i + "/Label_context_" + i);
+                    go.transform.Find("Shop_buy_" + i + "/Label_price_" + i);
+                }
             });
             // The preview roads (RoadConfig.uiPath) are drawn with a material the shop tints.
             foreach (var road in new[] { "road1", "road2", "road3" })
@@ -105,6 +132,12 @@ namespace Host
             road.tailRendererLeft = tails[1].AddComponent<MeshRenderer>();
             road.tailRendererRight = tails[2].AddComponent<MeshRenderer>();
             road.cachedTail = tails.Select(t => t.AddComponent<Car.CachedMaterialColor>()).ToArray();
+        }
+
+        /// <summary>A UIControll's groups: one child of the parent each, by name.</summary>
+        static UIControll.ControllGroup[] Groups(Transform parent, params string[] names)
+        {
+            return names.Select(n => new UIControll.ControllGroup { gameObjects = new[] { parent.Find(n).gameObject } }).ToArray();
         }
 
         /// <summary>A scene root object standing for authored content.</summary>

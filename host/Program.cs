@@ -19,10 +19,7 @@ namespace Host
     {
         public static void Main(string[] args)
         {
-            HostSetup.Start();
-            UnityPlayer.RunFrames(2);
-            ServerTime(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-            UnityPlayer.RunSeconds(3);
+            Launch();
             Console.WriteLine(Screen());
             string line;
             while ((line = Console.ReadLine()) != null)
@@ -35,6 +32,18 @@ namespace Host
                 Console.WriteLine("> " + line);
                 Console.WriteLine(Command(line) ?? Screen());
             }
+        }
+
+        /// <summary>
+        /// Loads the first scene, delivers the machine's time as the platform's server time once
+        /// the launch scene holds its receiver, and runs frames until the main page shows.
+        /// </summary>
+        public static void Launch()
+        {
+            HostSetup.Start();
+            UnityPlayer.RunFrames(2);
+            ServerTime(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            UnityPlayer.RunSeconds(3);
         }
 
         /// <summary>Runs one command and half a second of frames; returns an error text or null.</summary>

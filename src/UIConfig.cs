@@ -32,6 +32,7 @@ public class UIConfig  {
 	public const string DlgRate = "DlgRate";
 	public const string DlgChallengeInfo = "DlgChallengeInfo";
 	public const string DlgDailyTask = "DlgDailyTask";
+	public const string DlgIAP = "DlgIAP";
 	
 	public const string FixedScoreTextEffect = "FixedScoreTextEffect";
 	public const string FixedCoin = "FixedCoin";

@@ -12,8 +12,7 @@ public static class TestHost
     public static void Start()
     {
         Fresh();
-        Host.HostSetup.Start();
-        UnityPlayer.RunSeconds(4);
+        Host.Program.Launch();
     }
 
     /// <summary>An empty engine on an empty save folder.</summary>
@@ -21,11 +20,28 @@ public static class TestHost
     {
         var path = Path.Combine(Path.GetTempPath(), "speedcar-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", path);
+        Quit();
+    }
+
+    /// <summary>The same player starts the game again: the save folder stays.</summary>
+    public static void Restart()
+    {
+        Quit();
+        Host.Program.Launch();
+    }
+
+    /// <summary>The process ends: the engine, and the game's process-wide state, start again.</summary>
+    static void Quit()
+    {
         UnityPlayer.Reset();
         // A new process: the plain singletons (GameContext, GlobalData, ...) start again too.
         foreach (var type in typeof(GameContext).Assembly.GetTypes())
             if (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(jalriNor.Cs.Singleton<>))
                 type.BaseType.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Song.Utils.WSTimer.loginPlatTime = 0;
+        foreach (var type in new[] { typeof(Song.Unity.MessageCenter), typeof(Sd.EventCenter.EventCenter) })
+            foreach (var field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                ((System.Collections.IDictionary)field.GetValue(null)).Clear();
     }
 
     /// <summary>Runs host commands, one a line; fails on a command the host refuses.</summary>

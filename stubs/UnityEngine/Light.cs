@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public float size { get; set; } = 1f;
 
-        public LOD[] GetLODs() { return (LOD[])m_LODs.Clone(); }
         public void SetLODS(LOD[] lods) { m_LODs = (LOD[])lods.Clone(); }
     }
 }

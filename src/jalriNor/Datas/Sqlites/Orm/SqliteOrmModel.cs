@@ -29,12 +29,19 @@ namespace jalriNor.Datas.Sqlites.Orm
 
         protected abstract Generator NewGenerator();
 
+        /// <summary>The rows read so far, by row class: one object per row, shared by every caller.</summary>
+        private readonly Dictionary<Type, object> rows = new Dictionary<Type, object>();
+
         /// <summary>
-        /// Every row of T's table, in the order the rows were added. Each call reads fresh
-        /// objects, so a change counts only once it is written back with Update.
+        /// Every row of T's table, in the order the rows were added. The table is read once; later
+        /// calls give the same row objects (in a new list), so a change made on a row is seen by
+        /// every holder and counts in the file once it is written back with Update.
         /// </summary>
         public List<T> SelectAll<T>() where T : new()
         {
+            object read;
+            if (rows.TryGetValue(typeof(T), out read))
+                return new List<T>((List<T>)read);
             var table = Table.Of(typeof(T));
             var list = new List<T>();
             using (var command = Table.Command(connection, table.selectSql, null, null))
@@ -50,7 +57,8 @@ namespace jalriNor.Datas.Sqlites.Orm
                     list.Add((T)row);
                 }
             }
-            return list;
+            rows[typeof(T)] = list;
+            return new List<T>(list);
         }
 
         /// <summary>
