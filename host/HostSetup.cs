@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Barrier;
+using Car;
 using Control;
 using DorraTo.ScreenEffect;
+using Dreamteck.Splines;
 using Game;
 using Song.Doodle;
 using Song.Unity.UI;
@@ -36,19 +40,31 @@ namespace Host
             });
             UnityPlayer.RegisterScene("playing", () =>
             {
+                // The car: its bodies and tails go under CarTrans, the main camera rides with it.
                 var car = Root("Car");
                 car.tag = "Car";
-                car.AddComponent<CarManager>();
-                var camera = Root("Main Camera");
+                var carTrans = car.transform.Find("CarTrans");
+                var camera = car.transform.Find("MainCamera").gameObject;
                 camera.tag = "MainCamera";
                 camera.AddComponent<Camera>();
                 camera.AddComponent<GrayScale>();
+                car.transform.Find("CarLight").gameObject.AddComponent<Light>();
+                car.AddComponent<Animator>();
+                car.AddComponent<MyFollower>().carTrans = carTrans;
+                car.AddComponent<CarBlink>();
+                car.AddComponent<CarBehavior>();
+                car.AddComponent<CarApperance>().carTrans = carTrans;
+                car.AddComponent<CarManager>().carTrans = carTrans;
                 Root("StageManager").AddComponent<StageManager>();
                 Root("ThemeColorConfig").AddComponent<ThemeColorConfig>();
-                Root("DecorManager").AddComponent<DecorManager>();
+                // One roadside layout per lane type, with no pieces.
+                var decor = Root("DecorManager").AddComponent<DecorManager>();
+                decor.mapsL3.Add(new DecorMap());
+                decor.mapsL4.Add(new DecorMap());
                 Root("BlockManager").AddComponent<BlockManager>();
                 Root("SpeedCarFingerInput").AddComponent<SpeedCarFingerInput>();
-                Root("skybox01");
+                Root("_ColorThemeManager").AddComponent<ColorThemeManager>().skyRenderer = Root("skybox01").AddComponent<MeshRenderer>();
+                Root("TriggerContacts").AddComponent<TriggerContacts>();
                 // The skin preview light the shop and the new-skin dialog switch on.
                 var light = Root("_LightManager").AddComponent<LightManager>();
                 light.skinCarLight = light.transform.Find("SkinCarLight").gameObject.AddComponent<Light>();
@@ -100,22 +116,17 @@ namespace Host
                 go.AddComponent<DlgNewSkinUnlock>();
                 SkinDisplays(go);
             });
-            // Unity's serializer gives the shop dialog's label lists empty; each buy button holds
-            // its product's labels.
+            // Unity's serializer gives the shop dialog's label lists empty.
             UnityPlayer.RegisterPrefab("Prefabs/UIPage/" + UIConfig.DlgIAP, go =>
             {
                 var iap = go.AddComponent<DlgIAP>();
                 iap.contexts = new System.Collections.Generic.List<UILabel>();
                 iap.prices = new System.Collections.Generic.List<UILabel>();
-                for (int i = 1; i <= 5; i++)
-                {
-                    go.transform.Find("Shop_buy_" + i + "/Label_context_" + i);
-                    go.transform.Find("Shop_buy_" + i + "/Label_price_" + i);
-                }
             });
             // The preview roads (RoadConfig.uiPath) are drawn with a material the shop tints.
             foreach (var road in new[] { "road1", "road2", "road3" })
                 UnityPlayer.RegisterPrefab("Prefabs/UIRoad/" + road, go => go.AddComponent<MeshRenderer>().sharedMaterial = new Material());
+            RegisterTrack();
         }
 
         /// <summary>
@@ -140,6 +151,82 @@ namespace Host
             return names.Select(n => new UIControll.ControllGroup { gameObjects = new[] { parent.Find(n).gameObject } }).ToArray();
         }
 
+        /// <summary>
+        /// The run's authored pieces: the road sections, the barriers of each colour and style, the
+        /// end point, the bridge pieces at a road's start and end (one per road skin), and the car
+        /// bodies of each car and colour.
+        /// </summary>
+        static void RegisterTrack()
+        {
+            foreach (var tier in new[] { "Map0", "Map1", "Map2", "Map3", "4Map" })
+                foreach (var variant in new[] { "_1", "_2" })
+                    UnityPlayer.RegisterPrefab("Prefabs/Map/" + tier + variant, RoadSection);
+            foreach (var color in new[] { ColorState.RED, ColorState.YELLOW, ColorState.BLUE })
+                foreach (var style in new[] { "", "_candy", "_penqi" })
+                {
+                    var c = color;
+                    UnityPlayer.RegisterPrefab("Prefabs/Barrier/" + c.ToString().ToLower() + "Barrier" + style, go => ColorBarrier(go, c));
+                }
+            UnityPlayer.RegisterPrefab("Prefabs/Barrier/EndPoint", go =>
+            {
+                var item = go.transform.Find("item").gameObject;
+                Trigger(item, new Vector3(GameConfig.MOVE_WIDTH, 1, 1));
+                item.AddComponent<EndPoint>();
+            });
+            foreach (var road in new[] { "1", "2", "3" })
+                UnityPlayer.RegisterPrefab("Prefabs/Other/duanqiao_" + road, go => go.transform.Find("piece").gameObject.AddComponent<MeshRenderer>());
+            foreach (var id in Enumerable.Range(1, 8).Concat(Enumerable.Range(31, 7)))
+                foreach (var color in new[] { "red", "yellow", "green" })
+                    UnityPlayer.RegisterPrefab("Prefabs/Car/car" + id + "_" + color, CarBody);
+        }
+
+        /// <summary>
+        /// A straight road section 300 long: from 50 on, every 50 a row of barriers, blue in the
+        /// middle lane (with the tutorial's arrow) and red in the side lanes.
+        /// </summary>
+        static void RoadSection(GameObject go)
+        {
+            go.AddComponent<Map>();
+            var road = go.AddComponent<SplineComputer>();
+            road.space = SplineComputer.Space.Local;
+            road.SetPoints(new[] { new SplinePoint(Vector3.zero), new SplinePoint(new Vector3(0, 0, 300)) });
+            go.AddComponent<MeshRenderer>();
+            var section = go.AddComponent<LevelSection>();
+            for (int z = 50; z < 300; z += 50)
+                section.listBuckets.Add(new LevelSection.BarrierBallItem { z = z, leftState = ColorState.RED, midState = ColorState.BLUE, rightState = ColorState.RED, rightMost = ColorState.NONE, arrow = true });
+        }
+
+        /// <summary>
+        /// A barrier: the piece the car hits, which the section moves into its lane, and the
+        /// trigger across the road that tells a lone barrier passed.
+        /// </summary>
+        static void ColorBarrier(GameObject go, ColorState color)
+        {
+            var item = go.transform.Find("item").gameObject;
+            Trigger(item, Vector3.one);
+            var bucket = item.AddComponent<BarrierBucket>();
+            bucket.ColorState = color;
+            var miss = go.transform.Find("miss").gameObject;
+            Trigger(miss, new Vector3(GameConfig.MOVE_WIDTH, 1, 1));
+            bucket.miss = miss.AddComponent<SpecialMiss>();
+            bucket.miss.color = color;
+        }
+
+        static void Trigger(GameObject go, Vector3 size)
+        {
+            var box = go.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = size;
+        }
+
+        /// <summary>A car body: its shell, the one frame of the body's flip-book animation.</summary>
+        static void CarBody(GameObject go)
+        {
+            var shell = go.transform.Find("cheshen").gameObject;
+            shell.AddComponent<MeshFilter>();
+            go.AddComponent<TankAnim>().frames = new Renderer[] { shell.AddComponent<MeshRenderer>() };
+        }
+
         /// <summary>A scene root object standing for authored content.</summary>
         static GameObject Root(string name)
         {
@@ -153,6 +240,35 @@ namespace Host
         {
             Register();
             UnityPlayer.LoadScene(LaunchScene);
+        }
+    }
+
+    /// <summary>
+    /// The physics engine's part in a run: when the car's box (tagged "Car") comes to overlap
+    /// another enabled box collider, that collider's object gets OnTriggerEnter with the car's
+    /// collider. Boxes are taken along the world axes, sized by BoxCollider.size.
+    /// </summary>
+    public class TriggerContacts : MonoBehaviour
+    {
+        readonly HashSet<Collider> touching = new HashSet<Collider>();
+
+        void LateUpdate()
+        {
+            var boxes = FindObjectsOfType(typeof(BoxCollider)).Cast<BoxCollider>().Where(b => b.enabled).ToList();
+            var car = boxes.FirstOrDefault(b => b.tag == "Car");
+            var now = car == null ? new List<BoxCollider>() : boxes.Where(b => b.tag != "Car" && Overlap(car, b)).ToList();
+            foreach (var box in now)
+                if (!touching.Contains(box))
+                    box.gameObject.SendMessage("OnTriggerEnter", car, SendMessageOptions.DontRequireReceiver);
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static bool Overlap(BoxCollider a, BoxCollider b)
+        {
+            var d = a.transform.position - b.transform.position;
+            var s = (a.size + b.size) / 2;
+            return Mathf.Abs(d.x) < s.x && Mathf.Abs(d.y) < s.y && Mathf.Abs(d.z) < s.z;
         }
     }
 }

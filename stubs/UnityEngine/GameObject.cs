@@ -2,6 +2,7 @@
 // layers, components, Find, messages, and the placeholder rule for authored content that is not here.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -104,10 +105,22 @@ namespace UnityEngine
             var mb = c as MonoBehaviour;
             if (mb != null)
             {
+                EmptyLists(mb);
                 UnityPlayer.behaviours.Add(mb);
                 UnityPlayer.Refresh(mb);
             }
             return c;
+        }
+
+        /// <summary>Unity's serializer gives a new script empty lists and arrays in its serialized fields.</summary>
+        static void EmptyLists(MonoBehaviour mb)
+        {
+            for (var t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                        && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsNotSerialized
+                        && Serializable(f.FieldType) && f.GetValue(mb) == null)
+                        f.SetValue(mb, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
         }
 
         /// <summary>Old API: the component type named by its class name.</summary>

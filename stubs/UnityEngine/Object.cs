@@ -218,7 +218,7 @@ namespace UnityEngine
             }
         }
 
-        static bool Serializable(Type t)
+        internal static bool Serializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
                 return true;

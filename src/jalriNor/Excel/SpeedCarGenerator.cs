@@ -16,7 +16,7 @@ namespace jalriNor.Excel
 			AddTable(
 				Car("car1", "gold", 0, "", true),
 				Car("car2", "gold", 300, ""),
-				Car("car3", "endless_best_score", 1000, "Pass endless level [FFFF00]4[-]"),
+				Car("car3", "endless_best_score", 1000, "Pass endless level [FFFF00]5[-]"),
 				Car("car4", "classic_complete_count", 2, "Complete [FFFF00]2[-] challenges"),
 				Car("car5", "level_finish_count", 10, "Finish [FFFF00]10[-] games"),
 				Car("car6", "login_finish_count", 3, "Play on [FFFF00]3[-] days"),
@@ -34,7 +34,7 @@ namespace jalriNor.Excel
 			AddTable(
 				RoadTail("road_tail1", "road1", "tail1", "gold", 0, "", true),
 				RoadTail("road_tail2", "road2", "tail2", "gold", 500, ""),
-				RoadTail("road_tail3", "road3", "tail3", "endless_best_score", 2000, "Pass endless level [FFFF00]12[-]"),
+				RoadTail("road_tail3", "road3", "tail3", "endless_best_score", 2000, "Pass endless level [FFFF00]15[-]"),
 				RoadTail("road_tail4", "road2", "tail3", "login_finish_count", 5, "Play on [FFFF00]5[-] days"));
 			AddTable(
 				new RoadTailColor { id = "road1", tail_color = true },
@@ -67,9 +67,9 @@ namespace jalriNor.Excel
 			}
 			AddTable(tasks.ToArray());
 			AddTable(
-				new EndlessBReward { ID = "1", level = 4, reward_type = 0, reward_id = "car3", type = "endless_b_level", UnlockContext = "Pass endless level [FFFF00]4[-]" },
-				new EndlessBReward { ID = "2", level = 8, reward_type = 2, reward_id = "", type = "endless_b_level", RewardCount = 200, UnlockContext = "Pass endless level [FFFF00]8[-]" },
-				new EndlessBReward { ID = "3", level = 12, reward_type = 1, reward_id = "road_tail3", type = "endless_b_level", UnlockContext = "Pass endless level [FFFF00]12[-]" });
+				new EndlessBReward { ID = "1", level = 4, reward_type = 0, reward_id = "car3", type = "endless_b_level", UnlockContext = "Pass endless level [FFFF00]5[-]" },
+				new EndlessBReward { ID = "2", level = 9, reward_type = 2, reward_id = "", type = "endless_b_level", RewardCount = 200, UnlockContext = "Pass endless level [FFFF00]10[-]" },
+				new EndlessBReward { ID = "3", level = 14, reward_type = 1, reward_id = "road_tail3", type = "endless_b_level", UnlockContext = "Pass endless level [FFFF00]15[-]" });
 			// gameMode is the Control.GameMode value the level is played in: 1 laps, 2 score, both against time.
 			AddTable(
 				new ClassicLevel { id = "classic1", levelIndex = 1, name = "LEVEL 1", levelInfo = "Map0_1,Map1_1", firstStart = true, target = "Drive [FFFF00]3[-] roads in [FFFF00]60[-] seconds", tip = "Tap to start", gameMode = 1, maxScore = 3, maxTime = 60 },
