@@ -161,7 +161,8 @@ public class PageMain_B : FullScreenUIForm
         this.presentManager.UpdateUI();
 
         // The daily bonus dialog takes precedence; unclaimed endless rewards and queued rewards
-        // are only shown when it does not open.
+        // are only shown when it does not open, and the rate prompt (once per launch) and the
+        // daily task pop only when none of these opens.
         if (GameContext.Instance.level_finish_count > 0 && DataManager.Instance.HasDailyBonus())
         {
             UIManager.Instance.Show("DlgDailyBonus");
