@@ -10,7 +10,7 @@ public abstract class AbsBarrier : MonoBehaviour
 
     void OnTriggerEnter(Collider collider)
     {
-        // Trigger contacts count only for colliders tagged Config.SOURCE_HIT, while solid
+        // Trigger contacts count only for colliders tagged "Car" (the car's), while solid
         // collisions pass through with no tag check.
         if (collider.tag == "Car") {
             OnCollide (collider);

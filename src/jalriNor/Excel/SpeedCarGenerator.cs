@@ -72,9 +72,9 @@ namespace jalriNor.Excel
 				new EndlessBReward { ID = "3", level = 14, reward_type = 1, reward_id = "road_tail3", type = "endless_b_level", UnlockContext = "Pass endless level [FFFF00]15[-]" });
 			// gameMode is the Control.GameMode value the level is played in: 1 laps, 2 score, both against time.
 			AddTable(
-				new ClassicLevel { id = "classic1", levelIndex = 1, name = "LEVEL 1", levelInfo = "Map0_1,Map1_1", firstStart = true, target = "Drive [FFFF00]3[-] roads in [FFFF00]60[-] seconds", tip = "Tap to start", gameMode = 1, maxScore = 3, maxTime = 60 },
-				new ClassicLevel { id = "classic2", levelIndex = 2, giftIcon = 1, name = "LEVEL 2", levelInfo = "Map1_1,Map2_1", firstStart = true, target = "Score [FFFF00]30[-] points", tip = "Tap to start", gameMode = 2, maxScore = 30, maxTime = 60 },
-				new ClassicLevel { id = "classic3", levelIndex = 3, name = "LEVEL 3", levelInfo = "Map2_2,Map3_1", firstStart = true, target = "Collect [FFFF00]20[-] keys", tip = "Tap to start", gameMode = 2, maxScore = 20, maxTime = 90 });
+				new ClassicLevel { id = "classic1", levelIndex = 1, name = "LEVEL 1", levelInfo = "Map0_1,Map1_1", firstStart = true, target = "Drive [FFFF00]3[-] roads in [FFFF00]60[-] seconds", tip = "Drive 3 roads in 60 seconds", gameMode = 1, maxScore = 3, maxTime = 60 },
+				new ClassicLevel { id = "classic2", levelIndex = 2, giftIcon = 1, name = "LEVEL 2", levelInfo = "Map1_1,Map2_1", firstStart = true, target = "Score [FFFF00]8[-] points", tip = "Score 8 points in 60 seconds", gameMode = 2, maxScore = 8, maxTime = 60 },
+				new ClassicLevel { id = "classic3", levelIndex = 3, name = "LEVEL 3", levelInfo = "Map2_2,Map3_1", firstStart = true, target = "Collect [FFFF00]8[-] keys", tip = "Collect 8 keys in 90 seconds", gameMode = 2, maxScore = 8, maxTime = 90 });
 			AddTable(new Endless { id = "0", levelInfo = "Map0_1,Map1_1" }, new Endless { id = "1", levelInfo = "Map1_2,Map2_1,Map3_1" });
 			AddTable(new SpeedLevel { id = "speed1", levelIndex = 1, gameMode = 4, tip = "Reach top speed" });
 			AddTable(new WordLevel { id = "word1", levelIndex = 1 });
