@@ -31,16 +31,12 @@ public class AssetBundleLoader {
 }
 
 /// <summary>
-/// Keeps each downloaded bundle by url and version until Unload, so a bundle already held is not
-/// downloaded again.
+/// Keeps each downloaded bundle by url and version until Unload.
 /// </summary>
 public static class AssetBundleDownloader {
     static Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle> ();
 
     public static IEnumerator downloadAssetBundle (string url, int version) {
-        if (getAssetBundle (url, version) != null)
-            yield break;
-
         WWW download;
         if (Caching.enabled) {
             // LoadFromCacheOrDownload must wait until the cache system is ready.

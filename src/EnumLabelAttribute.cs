@@ -5,12 +5,7 @@ using UnityEngine;
 /// </summary>
 public class EnumLabelAttribute : PropertyAttribute
 {
-    public string label;
-    public int[] order;
-
     public EnumLabelAttribute(string label, int[] order)
     {
-        this.label = label;
-        this.order = order;
     }
 }

@@ -129,9 +129,9 @@ public class GameContext : Singleton<GameContext>
 
     /// <summary>
     /// Stores the value and, when it differs from the old one, calls the key's listeners with the
-    /// key, the old value, the new value and messages.
+    /// key, the old value and the new value.
     /// </summary>
-    public void SetKvPref<T>(string key, T value, params object[] messages)
+    private void Set<T>(T value, [CallerMemberName] string key = null)
     {
         T oldValue = GetKvPref<T>(key);
         if (value is int || value is bool)
@@ -152,7 +152,7 @@ public class GameContext : Singleton<GameContext>
         {
             if (listener is Action<string, T, T, object[]>)
             {
-                ((Action<string, T, T, object[]>)listener)(key, oldValue, value, messages);
+                ((Action<string, T, T, object[]>)listener)(key, oldValue, value, new object[0]);
             }
             else if (listener is Action<object, object>)
             {
@@ -197,10 +197,5 @@ public class GameContext : Singleton<GameContext>
     private T Get<T>([CallerMemberName] string key = null)
     {
         return GetKvPref<T>(key);
-    }
-
-    private void Set<T>(T value, [CallerMemberName] string key = null)
-    {
-        SetKvPref(key, value);
     }
 }

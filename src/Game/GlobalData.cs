@@ -70,7 +70,7 @@ namespace Game
         private bool HasReward(string type)
         {
             List<int> conditions = GameModel.Instance.GetRewardUnlockCondition(type);
-            return conditions.Count > 0 && PlayerPrefs.GetInt(type) <= conditions.Last();
+            return PlayerPrefs.GetInt(type) <= conditions.Last();
         }
     }
 }

@@ -1,7 +1,6 @@
 using brinenor.scene;
 using Config.JsonConfig;
 using Control;
-using Song.Debug;
 using Song.Unity.GameObjects;
 using Song.Unity.UI;
 using Object = UnityEngine.Object;
@@ -30,7 +29,6 @@ namespace Game
         /// </summary>
         static void Load(Object script)
         {
-            Debuger.Log("preload " + script.name);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ namespace Util
     {
         bool IsCancel { get; }
         bool IsHandled { get; }
-        bool IsPause { get; }
         void Update();
         void Cancel();
         void Pause();

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIEventListener: per-object delegates called when the object receives
-// NGUI's OnClick / OnPress(bool) / OnDrag(Vector2) / OnHover(bool) messages (GameObject.SendMessage).
+// NGUI's OnClick message (GameObject.SendMessage).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -9,28 +9,10 @@ public class UIEventListener : MonoBehaviour
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
     public VoidDelegate onClick;
-    public BoolDelegate onPress;
-    public BoolDelegate onHover;
-    public VectorDelegate onDrag;
 
     void OnClick()
     {
         if (onClick != null) onClick(gameObject);
-    }
-
-    void OnPress(bool isPressed)
-    {
-        if (onPress != null) onPress(gameObject, isPressed);
-    }
-
-    void OnHover(bool isOver)
-    {
-        if (onHover != null) onHover(gameObject, isOver);
-    }
-
-    void OnDrag(Vector2 delta)
-    {
-        if (onDrag != null) onDrag(gameObject, delta);
     }
 
     /// <summary>The object's listener, added when it has none.</summary>

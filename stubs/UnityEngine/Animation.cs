@@ -6,11 +6,7 @@ namespace UnityEngine
 {
     public enum WrapMode
     {
-        Default = 0,
-        Once = 1,
         Loop = 2,
-        PingPong = 4,
-        ClampForever = 8,
     }
 
     public class AnimationClip : Object

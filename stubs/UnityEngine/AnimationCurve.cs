@@ -6,16 +6,6 @@ namespace UnityEngine
 {
     public struct Keyframe
     {
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time;
-            this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
-        }
-
         public float time { get; set; }
         public float value { get; set; }
         public float inTangent { get; set; }
@@ -26,21 +16,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         List<Keyframe> m_Keys = new List<Keyframe>();
-
-        public AnimationCurve() { }
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
-        {
-            get { return m_Keys.ToArray(); }
-            set
-            {
-                m_Keys.Clear();
-                m_Keys.AddRange(value);
-                m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
-            }
-        }
 
         public float Evaluate(float time)
         {
@@ -57,12 +32,6 @@ namespace UnityEngine
             float s2 = s * s, s3 = s2 * s;
             return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * dt * k0.outTangent
                 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
     }
 }

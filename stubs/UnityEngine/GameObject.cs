@@ -49,11 +49,6 @@ namespace UnityEngine
             get { return m_Transform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         internal bool InScene
         {
             get { return !m_Transform.root.gameObject.m_IsAsset; }

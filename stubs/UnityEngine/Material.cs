@@ -59,8 +59,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture() : this(256, 256, 0) { }
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;

@@ -6,7 +6,6 @@ namespace UnityEngine
     public enum ParticleSystemSimulationSpace
     {
         Local = 0,
-        World = 1,
     }
 
     public class ParticleSystem : Component

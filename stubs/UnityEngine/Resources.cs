@@ -2,7 +2,6 @@
 // read from Resources/<path>.json or .txt beside the build; every other asset is a blank placeholder
 // named after the path (a prefab carries what UnityPlayer.RegisterPrefab dressed it with).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 

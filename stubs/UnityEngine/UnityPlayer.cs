@@ -52,18 +52,6 @@ namespace UnityEngine
             Input.queued.Add(key);
         }
 
-        /// <summary>Calls the method (e.g. OnApplicationPause with true) on every active script.</summary>
-        public static void SendApplicationMessage(string message, object arg)
-        {
-            foreach (var b in behaviours.ToArray())
-                if (b.m_Live)
-                {
-                    var m = FindMethod(b.GetType(), message, arg != null);
-                    if (m != null)
-                        Invoke(b, m, arg);
-                }
-        }
-
         /// <summary>
         /// Loads the scene now: destroys every root object not kept by DontDestroyOnLoad, then builds
         /// the registered scene (nothing if unregistered) and wakes its objects.

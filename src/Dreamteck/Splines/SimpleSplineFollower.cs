@@ -47,7 +47,7 @@ namespace Dreamteck.Splines
 
         void Update()
         {
-            if (!autoFollow || !HasSplineUser)
+            if (!autoFollow)
             {
                 return;
             }
@@ -56,13 +56,10 @@ namespace Dreamteck.Splines
             if (!midReached && curDistance >= RoadDistance / 2f)
             {
                 midReached = true;
-                if (onMidReached != null)
-                {
-                    onMidReached();
-                }
+                onMidReached();
             }
             // The handler may put this follower on the next road.
-            if (curDistance >= RoadDistance && onEndReached != null)
+            if (curDistance >= RoadDistance)
             {
                 onEndReached();
             }

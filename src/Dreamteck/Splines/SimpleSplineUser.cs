@@ -9,7 +9,7 @@ namespace Dreamteck.Splines
     /// </summary>
     public class SimpleSplineUser : MonoBehaviour
     {
-        public const float SampleStep = 1f;
+        const float SampleStep = 1f;
 
         public SplineComputer computer;
 
@@ -43,7 +43,7 @@ namespace Dreamteck.Splines
         public Vector3 GetPosition(float distance)
         {
             float d = Mathf.Clamp(distance / SampleStep, 0, samples.Length - 1);
-            int i = Mathf.Min((int)d, samples.Length - 1);
+            int i = (int)d;
             int j = Mathf.Min(i + 1, samples.Length - 1);
             return transform.TransformPoint(Vector3.Lerp(samples[i], samples[j], d - i));
         }
@@ -53,10 +53,6 @@ namespace Dreamteck.Splines
         /// </summary>
         public Vector3 GetDirection(float distance)
         {
-            if (samples.Length < 2)
-            {
-                return transform.forward;
-            }
             int i = Mathf.Clamp((int)(distance / SampleStep), 0, samples.Length - 2);
             return (transform.TransformPoint(samples[i + 1]) - transform.TransformPoint(samples[i])).normalized;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Song.Debug;
 using Song.Unity;
 using UnityEngine;
 
@@ -93,14 +92,13 @@ namespace Song.Doodle
         }
 
         /// <summary>
-        /// Shows an interstitial for the page go (may be null) when IsAdsTime allows it.
+        /// Shows an interstitial when IsAdsTime allows it; go is the page asking (or null).
         /// </summary>
         public void ShowIntervalAds(GameObject go)
         {
             if (!IsAdsTime())
                 return;
             lastAdsTime = Time.realtimeSinceStartup;
-            Debuger.Log("interval ads: " + (go == null ? "-" : go.name));
             DoodlePlatform.ShowInterstitial();
         }
     }

@@ -23,10 +23,7 @@ namespace Song.Unity
 
         public static void RemoveMsgListener(string messageType, DelMessageDelivery handler)
         {
-            if (_dicMessages.ContainsKey(messageType))
-            {
-                _dicMessages[messageType] -= handler;
-            }
+            _dicMessages[messageType] -= handler;
         }
 
         /// <summary>

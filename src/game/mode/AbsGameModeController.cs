@@ -25,12 +25,12 @@ namespace game.mode
 
         public LinkedList<Map> loadedMap = new LinkedList<Map>();
 
-        protected string[] mapNames;
+        string[] mapNames;
 
         /// <summary>
         /// Index of the next map to load; it keeps counting when the maps repeat.
         /// </summary>
-        protected int nextMapIdx;
+        int nextMapIdx;
 
         protected float gameTime;
 

@@ -10,13 +10,6 @@ namespace game.mode
     /// </summary>
     public class EndlessModeController : AbsGameModeController
     {
-        static EndlessModeController instance;
-
-        public static EndlessModeController Instance
-        {
-            get { return GetInstance(ref instance); }
-        }
-
         protected override bool Loop { get { return true; } }
 
         public override void Enter()

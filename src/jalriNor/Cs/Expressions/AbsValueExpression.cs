@@ -5,11 +5,8 @@ namespace jalriNor.Cs.Expressions
     /// </summary>
     public abstract class AbsValueExpression<T>
     {
-        protected string expressionStr;
-
         public AbsValueExpression(string expressionStr)
         {
-            this.expressionStr = expressionStr;
         }
     }
 }

@@ -5,11 +5,8 @@ namespace jalriNor.Cs.Expressions
     /// </summary>
     public abstract class AbsYxValueExpression<T>
     {
-        protected string expressionStr;
-
         public AbsYxValueExpression(string expressionStr)
         {
-            this.expressionStr = expressionStr;
         }
     }
 }

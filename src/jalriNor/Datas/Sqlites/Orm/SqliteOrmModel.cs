@@ -72,14 +72,14 @@ namespace jalriNor.Datas.Sqlites.Orm
     }
 
     /// <summary>
-    /// The columns of one row class, found by reflection, and the SQL built from them. Values
-    /// always go in as parameters.
+    /// The columns of one row class (its public fields), found by reflection, and the SQL built
+    /// from them. Values always go in as parameters.
     /// </summary>
     internal class Table
     {
         private static readonly Dictionary<Type, Table> cache = new Dictionary<Type, Table>();
 
-        public readonly List<MemberInfo> columns = new List<MemberInfo>();
+        public readonly List<FieldInfo> columns = new List<FieldInfo>();
         public readonly string createSql;
         public readonly string upsertSql;
         public readonly string updateSql;
@@ -98,17 +98,11 @@ namespace jalriNor.Datas.Sqlites.Orm
 
         private Table(Type type)
         {
-            var members = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Cast<MemberInfo>()
-                .Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetCustomAttribute<ColumnAttribute>() != null));
             string key = null;
             var upgrades = new List<string>();
-            foreach (var m in members)
+            foreach (var m in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 var attr = m.GetCustomAttribute<ColumnAttribute>();
-                if (attr != null && attr.Ignore)
-                {
-                    continue;
-                }
                 columns.Add(m);
                 if (attr != null && attr.IsPrimaryKey)
                 {
@@ -120,7 +114,7 @@ namespace jalriNor.Datas.Sqlites.Orm
                 }
             }
             var names = string.Join(",", columns.Select(m => "\"" + m.Name + "\""));
-            var defs = columns.Select(m => string.Format("\"{0}\" {1}{2}", m.Name, SqlType(TypeOf(m)), m.Name == key ? " PRIMARY KEY" : ""));
+            var defs = columns.Select(m => string.Format("\"{0}\" {1}{2}", m.Name, SqlType(m.FieldType), m.Name == key ? " PRIMARY KEY" : ""));
             createSql = string.Format("CREATE TABLE IF NOT EXISTS \"{0}\" ({1})", type.Name, string.Join(",", defs));
             upsertSql = string.Format("INSERT INTO \"{0}\" ({1}) VALUES ({2}) ON CONFLICT(\"{3}\") DO {4}", type.Name, names,
                 string.Join(",", columns.Select(m => "@" + m.Name)), key,
@@ -137,27 +131,9 @@ namespace jalriNor.Datas.Sqlites.Orm
             return "INTEGER";
         }
 
-        private static Type TypeOf(MemberInfo m)
+        public void Set(object row, FieldInfo m, object value)
         {
-            return m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
-        }
-
-        private static object Get(object row, MemberInfo m)
-        {
-            return m is FieldInfo ? ((FieldInfo)m).GetValue(row) : ((PropertyInfo)m).GetValue(row);
-        }
-
-        public void Set(object row, MemberInfo m, object value)
-        {
-            value = value is DBNull ? null : Convert.ChangeType(value, TypeOf(m));
-            if (m is FieldInfo)
-            {
-                ((FieldInfo)m).SetValue(row, value);
-            }
-            else
-            {
-                ((PropertyInfo)m).SetValue(row, value);
-            }
+            m.SetValue(row, value is DBNull ? null : Convert.ChangeType(value, m.FieldType));
         }
 
         /// <summary>
@@ -171,7 +147,7 @@ namespace jalriNor.Datas.Sqlites.Orm
             {
                 foreach (var m in table.columns)
                 {
-                    command.Parameters.AddWithValue("@" + m.Name, Get(row, m) ?? DBNull.Value);
+                    command.Parameters.AddWithValue("@" + m.Name, m.GetValue(row) ?? DBNull.Value);
                 }
             }
             return command;

@@ -3,9 +3,9 @@ using System;
 namespace jalriNor.Datas.Sqlites.Orm.Attributes
 {
     /// <summary>
-    /// Marks how a row member is stored. Public fields are columns even without it; a property is
-    /// a column only when it carries one without Ignore. Upgrade columns hold config values that a
-    /// newer generator overwrites; the others hold player state and are kept.
+    /// Marks how a row member is stored. Public fields are columns even without it; properties
+    /// (marked Ignore) are not. Upgrade columns hold config values that a newer generator
+    /// overwrites; the others hold player state and are kept.
     /// </summary>
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public class ColumnAttribute : Attribute
