@@ -208,16 +208,23 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !Serializable(f.FieldType))
-                        continue;
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true) && t.Assembly != typeof(Object).Assembly)
-                        continue;
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map, seen));
+                    if (Serialized(f, t.Assembly == typeof(Object).Assembly))
+                        f.SetValue(dst, CopyValue(f.GetValue(src), map, seen));
                 }
             }
         }
 
-        internal static bool Serializable(Type t)
+        /// <summary>
+        /// A field Unity serializes: public or [SerializeField] (any field when allFields), not
+        /// readonly or [NonSerialized], of a serializable type.
+        /// </summary>
+        internal static bool Serialized(FieldInfo f, bool allFields)
+        {
+            return !f.IsInitOnly && !f.IsNotSerialized && Serializable(f.FieldType)
+                && (allFields || f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+        }
+
+        static bool Serializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
                 return true;
