@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.PlayerPrefs (Unity engine): typed key-values kept in a JSON file
-// (PlayerPrefs.json) under Application.persistentDataPath, read on first use and written on every change.
+// (PlayerPrefs.json) under Application.persistentDataPath, read on first use and written by Save.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -45,7 +45,6 @@ namespace UnityEngine
         static void Set(string key, char type, string value)
         {
             Prefs[key] = type + ":" + value;
-            Save();
         }
 
         public static int GetInt(string key, int defaultValue = 0)
