@@ -56,7 +56,7 @@ namespace Host
             {
                 case "click":
                     if (!Click(arg))
-                        return "no shown form to click " + arg + " on";
+                        return "no shown element to click " + arg + " on";
                     break;
                 case "back":
                     UnityPlayer.PressKey(KeyCode.Escape);
@@ -112,7 +112,7 @@ namespace Host
         /// A tap on NAME, as NGUI delivers it: the OnClick message to the element. An element that
         /// the code never looked up stands for an authored button of the topmost shown form (or of
         /// FORM in FORM/NAME): its NGUIClick is wired to the form, as the form's InitButtons wires
-        /// the authored buttons.
+        /// the authored buttons. As NGUI, it reaches no element that is inactive or whose collider is off.
         /// </summary>
         public static bool Click(string name)
         {
@@ -130,6 +130,8 @@ namespace Host
             if (button == null)
                 button = form.transform.Find(name);
             var go = button.gameObject;
+            if (!go.activeInHierarchy || go.GetComponents<Collider>().Any(c => !c.enabled))
+                return false;
             if (go.GetComponents<UIEventListener>().Length == 0 && go.GetComponents<UIButton>().Length == 0)
             {
                 var click = go.GetComponents<NGUIClick>().FirstOrDefault() ?? go.AddComponent<NGUIClick>();

@@ -46,6 +46,9 @@ public class DailyTests
         EventCenter.Broadcast(EventType.Grade_Win);
         string screen = TestHost.Do("click PageMain_B/btn_daily", "click DailyAward_tanchuang_anniu", "wait 2");
         Assert.Contains("[DlgDailyTask] lb_desc: 1. Drive Across Bridge | lb_gold_num: [ffdd00]+50[-] | lb_num: ([ffdd00]0[-]/5) | lb_desc: 2. Pass Grade Games | lb_gold_num: [455e00]+100[-] | lb_num: ([ffdd00]1[-]/1)", screen);
+        // The unfinished bridge task's claim is off: the tap does not reach it.
+        Assert.NotNull(Host.Program.Command("click DlgDailyTask/Table/0_0/gp_1/btn"));
+        Assert.False(GameModel.Instance.GetDailyTask(0).IsClaim);
         Assert.Contains("lb_num_coin: 150", TestHost.Do("click DlgDailyTask/Table/0_0/gp_2/btn", "wait 2"));
         Assert.True(GameModel.Instance.GetDailyTask(1).IsClaim);
     }
