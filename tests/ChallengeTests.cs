@@ -27,6 +27,7 @@ public class ChallengeTests
     {
         Assert.Contains("classic_level_target_score: Drive 3 roads in 60 seconds | classic_level_count_down_time: 01:00 | classic_level_score: [ffff00]0[-]/3", StartLevel1());
 
+        Assert.DoesNotContain("[PageChallenge]", TestHost.Do("back"));
         // Three roads driven: the win page, the first challenge's gold, level 1 complete.
         Assert.Contains("[PageChallengeWin]", TestHost.Do("wait 30"));
         Assert.True(GameModel.Instance.GetClassicLevel(1).complete);

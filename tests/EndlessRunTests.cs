@@ -81,6 +81,16 @@ public class EndlessRunTests
     }
 
     [Fact]
+    public void BackKeyInRunAndOnWinPageTest()
+    {
+        // The back key leaves the run's page and the win page as they are.
+        Player(4);
+        Assert.DoesNotContain("[PageMain_B]", TestHost.Do("click PageMain_B/Main_bg", "back"));
+        Assert.True(GameManager.Instance.Car.IsPlaying);
+        Assert.Contains("[PageEndlessWin]", TestHost.Do("wait 10", "back"));
+    }
+
+    [Fact]
     public void WinWithRewardTest()
     {
         // Level 5 ends on the first EndlessBReward level: its car.

@@ -44,6 +44,8 @@ namespace UI.UIForms {
             Game.ScreenEffectManager.Normal();
         }
 
+        public override void ClickBackKey() { }
+
         public override void OnClick(UnityEngine.GameObject go) {
             switch (go.name) {
                 case "btn_revive_next":

@@ -47,6 +47,7 @@ namespace game.mode
 
         public override void ShowInGameUI()
         {
+            UIManager.Instance.CloseAll();
             UIManager.Instance.Show(UIConfig.PageInGameClassic, level);
         }
 

@@ -24,6 +24,7 @@ namespace game.mode
 
         public override void ShowInGameUI()
         {
+            UIManager.Instance.CloseAll();
             UIManager.Instance.Show(UIConfig.PageInGameEndless);
         }
     }
