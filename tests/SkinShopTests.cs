@@ -1,5 +1,4 @@
 using jalriNor.Cs;
-using Song.Unity.UI;
 using UnityEngine;
 using Xunit;
 
@@ -79,7 +78,7 @@ public class SkinShopTests
     public void PurchaseCallbackGrantsTest()
     {
         TestHost.Start();
-        UIManager.Instance.Show(UIConfig.DlgIAP);
+        TestHost.Do("click FixedCoin/lb_num_coin");
         var handler = GameObject.Find("_UnityHandler");
         handler.SendMessage("PurchaseSuccess", "2");
         Assert.Equal(3000, Context.gold_count);
@@ -92,7 +91,7 @@ public class SkinShopTests
     public void StoreBuyGrantsNothingTest()
     {
         TestHost.Start();
-        UIManager.Instance.Show(UIConfig.DlgIAP);
+        TestHost.Do("click FixedCoin/lb_num_coin");
         string screen = TestHost.Do("click Shop_buy_1", "click Shop_buy_5", "wait 2");
         Assert.Contains("[DlgIAP] Label_context_1: 500 COINS | Label_price_1: $0.99", screen);
         Assert.Equal(0, Context.gold_count);

@@ -131,6 +131,7 @@ namespace UI.UIForms
 
         public override void OnClick(GameObject go)
         {
+            UIManager.Instance.Show(UIConfig.DlgIAP);
         }
 
         class CoinInfo
