@@ -112,7 +112,8 @@ namespace Host
         /// A tap on NAME, as NGUI delivers it: the OnClick message to the element. An element that
         /// the code never looked up stands for an authored button of the topmost shown form (or of
         /// FORM in FORM/NAME): its NGUIClick is wired to the form, as the form's InitButtons wires
-        /// the authored buttons. As NGUI, it reaches no element that is inactive or whose collider is off.
+        /// the authored buttons. As in NGUI, an element that is inactive or whose collider is off
+        /// takes no tap.
         /// </summary>
         public static bool Click(string name)
         {
