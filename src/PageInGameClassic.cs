@@ -119,7 +119,10 @@ public class PageInGameClassic : FullScreenUIForm {
 
     public override void OnFront() {
         base.OnFront();
-        TapBegin();
+        // Before the start tap the overlay stays, so the player can still start the level.
+        if (isBegin) {
+            TapBegin();
+        }
     }
 
     /// <summary>

@@ -1,3 +1,5 @@
+using Control;
+using Song.Unity.UI;
 using Xunit;
 
 public class ChallengeTests
@@ -35,6 +37,17 @@ public class ChallengeTests
 
         // Next starts level 2, now open.
         Assert.Contains("[PageInGameClassic] classic_level_target_score: Score 8 points", TestHost.Do("click complete_01_anniu02", "wait 2"));
+    }
+
+    [Fact]
+    public void DialogBeforeStartTest()
+    {
+        TestHost.Start();
+        TestHost.Do("click PageMain_B/btn_challenges", "click level_1", "click popup_05_anniu_02", "wait 2");
+        // A dialog opens over the level before the start tap and closes: the tap still starts it.
+        UIManager.Instance.Show("DlgCredits");
+        TestHost.Do("back", "click classic_level_bg", "wait 1");
+        Assert.True(GameManager.Instance.Car.IsPlaying);
     }
 
     [Fact]
