@@ -100,8 +100,8 @@ public class PageSkin : FullScreenUIForm
 
     void OnApplicationPause(bool pauseStatus)
     {
-        // Stops any page-slide tween and settles the scroll panel, so the list is not left halfway
-        // through a slide after the app resumes.
+        // Completes any page-slide tween and settles the scroll panel, so the list is not left
+        // halfway through a slide after the app resumes.
         if (pauseStatus)
         {
             tableManager.ResetPanel();
@@ -758,7 +758,8 @@ public class PageSkin : FullScreenUIForm
         Sequence seq;
         public void ResetPanel()
         {
-            seq.Kill();
+            // A slide still running is completed, so its last callback gives input back.
+            seq.Kill(true);
             springPanel.enabled = false;
             panelAnchor.rePosition();
             scrollView.panel.clipOffset = Vector2.zero;
