@@ -46,8 +46,6 @@ public class PageInGameEndless : FullScreenUIForm
 		lbCircle = gameObject.FindTheChildNode("endless_level_circle").GetComponent<UILabel>();
 		lbCoin = gameObject.FindTheChildNode("lb_num_coin").GetComponent<UILabel>();
 
-		// Only the score and circle listeners are removed in OnDestroy; the gold listener
-		// registered here stays with GameContext.
 		GameContext.Instance.RegisterKvListener<int>("level_score", OnScoreChange);
 		GameContext.Instance.RegisterKvListener<int>("level_circle", OnCircleChange);
 		GameContext.Instance.RegisterKvListener<int>("gold_count", OnGoldChange);
@@ -62,6 +60,7 @@ public class PageInGameEndless : FullScreenUIForm
 	{
 		GameContext.Instance.UnregisterKvListener<int>("level_score", OnScoreChange);
 		GameContext.Instance.UnregisterKvListener<int>("level_circle", OnCircleChange);
+		GameContext.Instance.UnregisterKvListener<int>("gold_count", OnGoldChange);
 	}
 
 	private void OnScoreChange(string key, int oldValue, int newValue, params object[] messages)

@@ -44,8 +44,6 @@ public class PageInGameEndless_B : FullScreenUIForm
 		lbScore = gameObject.FindTheChildNode("endless_level_score").GetComponent<UILabel>();
 		lbCoin = gameObject.FindTheChildNode("lb_num_coin").GetComponent<UILabel>();
 
-		// Only the score listener is removed in OnDestroy; the gold and EndlessB_Win listeners are
-		// not removed there.
 		GameContext.Instance.RegisterKvListener<int>("level_score", OnScoreChange);
 		GameContext.Instance.RegisterKvListener<int>("gold_count", OnGoldChange);
 		MessageCenter.AddMsgListener("EndlessB_Win", OnEndlessBWin);
@@ -69,6 +67,8 @@ public class PageInGameEndless_B : FullScreenUIForm
 	private void OnDestroy()
 	{
 		GameContext.Instance.UnregisterKvListener<int>("level_score", OnScoreChange);
+		GameContext.Instance.UnregisterKvListener<int>("gold_count", OnGoldChange);
+		MessageCenter.RemoveMsgListener("EndlessB_Win", OnEndlessBWin);
 	}
 
 	private void OnScoreChange(string key, int oldValue, int newValue, params object[] messages)
