@@ -1,10 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using brinenor.scene;
 using brinenor.util.time;
 using Config.JsonConfig;
+using jalriNor.Cs;
+using jalriNor.Cs.Delegates;
+using player.Util;
 using Song.Unity;
 using UnityEngine;
 using Util;
@@ -150,5 +154,51 @@ public class BaseLibraryTests
         File.WriteAllText(Path.Combine(dir, "#TestBad.json"), "[{\"ID\": \"1\", \"count\": ");
 
         Assert.ThrowsAny<LitJson.JsonException>(() => new TailJsonConfig("TechConfig/#TestBad"));
+    }
+
+    class Clicker : System.ComponentModel.Component
+    {
+        static readonly object EventClick = new object();
+
+        public event EventHandler Click
+        {
+            add { Events.AddHandler(EventClick, value); }
+            remove { Events.RemoveHandler(EventClick, value); }
+        }
+    }
+
+    struct Pair
+    {
+        public int a;
+        public string b;
+    }
+
+    [Fact]
+    public void ReflectionHelpersRemoveHandlersAndCloneStructs()
+    {
+        var clicker = new Clicker();
+        clicker.Click += (s, e) => { };
+        clicker.Click += (s, e) => { };
+        DelegateExtensions.RemoveEvent(clicker, "EventClick");
+        Assert.Null(DelegateExtensions.GetObjectEventList(clicker, "EventClick"));
+
+        var pair = ClassHelper.DeepClone(new Pair { a = 3, b = "x" });
+        Assert.Equal(3, pair.a);
+        Assert.Equal("x", pair.b);
+    }
+
+    [Fact]
+    public void FloatArrayReadsDotDecimalsUnderACommaLocale()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(new[] { 1.5f, 0.25f }, "1.5, 0.25".Split2FloatArray(','));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

@@ -201,9 +201,9 @@ namespace jalriNor.Cs
         public static T DeepClone<T>(T t)
         {
             // Every field value is copied as is, so reference-type fields end up shared by the
-            // original and the copy.
+            // original and the copy. The copy is boxed once, so a struct keeps every field set.
             var fieldInfos = t.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
-            T rtn = System.Activator.CreateInstance<T>();
+            object rtn = System.Activator.CreateInstance<T>();
             for (int i = 0; i < fieldInfos.Length; i++)
             {
                 var item = fieldInfos[i];
@@ -211,7 +211,7 @@ namespace jalriNor.Cs
                 item.SetValue(rtn, oldParam);
             }
 
-            return rtn;
+            return (T)rtn;
         }
     }
 }

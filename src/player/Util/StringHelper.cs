@@ -29,8 +29,8 @@ namespace player.Util{
       var re = new float[sp.Length];
       for (int i = 0; i < sp.Length; ++i)
       {
-        // Any bad token throws here, unlike the integer version.
-        re[i] = float.Parse(sp[i].Trim());
+        // Any bad token throws here, unlike the integer version. Dot decimals, whatever the locale.
+        re[i] = float.Parse(sp[i].Trim(), System.Globalization.CultureInfo.InvariantCulture);
       }
       return re;
     }

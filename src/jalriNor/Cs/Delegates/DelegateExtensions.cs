@@ -27,11 +27,13 @@ namespace jalriNor.Cs.Delegates
                 return;
             }
 
+            // eventName names the static key field, as in GetObjectEventList; the handlers are
+            // removed from the Events list under that key, as the event's remove accessor does.
+            EventHandlerList list = (EventHandlerList)t.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(t, null);
+            object key = typeof(T).GetField(eventName, BindingFlags.Static | BindingFlags.NonPublic).GetValue(t);
             foreach (var item in dls)
             {
-                // eventName must name both the public event on T and the static key field looked
-                // up below.
-                typeof(T).GetEvent(eventName).RemoveEventHandler(t, item);
+                list.RemoveHandler(key, item);
             }
         }
 
