@@ -33,9 +33,10 @@ public class FpsMonitor : SingletonScript<FpsMonitor>
       return;
 
     _timeLeft -= Time.deltaTime;
-    // Each frame adds its own instant rate scaled by timeScale; averaging these gives the shown
-    // figure, for example frames at 10 and 30 fps show 20.0.
-    _accum += Time.timeScale/Time.deltaTime;
+    // Each frame adds its own instant rate from the unscaled frame time, so a paused frame adds
+    // a rate too; averaging these gives the shown figure, for example frames at 10 and 30 fps
+    // show 20.0.
+    _accum += 1f/Time.unscaledDeltaTime;
     ++_frames;
 
     // Counters reset only after showing, so each reading covers at least one interval.

@@ -6,14 +6,14 @@ namespace player.Util{
   public static class ArrayHelper
   {
     /// <summary>
-    /// Swaps each slot with a random index across the whole list, not only the part not yet
-    /// visited.
+    /// Swaps each slot with a random index among the part not yet visited (Fisher-Yates), so
+    /// every order is equally likely.
     /// </summary>
     public static void Shuffle<T>(this List<T> list)
     {
       for (int i = list.Count - 1; i >= 0; --i)
       {
-        var next = Random.Range(0, list.Count);
+        var next = Random.Range(0, i + 1);
         var temp = list[i];
         list[i] = list[next];
         list[next] = temp;
@@ -24,7 +24,7 @@ namespace player.Util{
     {
       for (int i = arr.Length - 1; i >= 0; --i)
       {
-        var next = Random.Range(0, arr.Length);
+        var next = Random.Range(0, i + 1);
         var temp = arr[i];
         arr[i] = arr[next];
         arr[next] = temp;

@@ -62,11 +62,11 @@ namespace DorraTo.Util.math
             var cpt = GetRandomControllPoint(from, to,randomOffset);
             var res=new Vector3[size];
             res[0] = from;
-            // Needs size of at least 2 to keep both ends. Inner samples use t = i/size, so the
-            // last one is at (size-2)/size, 0.98 for 100.
+            // Needs size of at least 2 to keep both ends. Inner samples use t = i/(size-1), so
+            // the points are evenly spaced in t from 0 to 1.
             for (int i = 1; i < size-1; i++)
             {
-                var t = i * 1.0f / size;
+                var t = i * 1.0f / (size-1);
                 res[i] = BezierCurve(from, cpt, to, t);
             }
             res[size-1] = to;

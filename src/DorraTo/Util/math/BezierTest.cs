@@ -35,11 +35,10 @@ namespace DorraTo.Util.math
             // The sliders move the control point within -5..5 on x and y.
             Vector3 p1 = new Vector3(hSliderValueX, hSliderValueY, 0f);
             Vector3 p2 = to;
-            // t runs from 0.01 to 1.0, so vertex 0 is one step past `from` and vertex 99 lands on
-            // `to`.
+            // t runs from 0 to 1.0, so vertex 0 lies on `from` and vertex 99 lands on `to`.
             for (int i = 1; i <= 100; i++)
             {
-                Vector3 test = Bezier.BezierCurve(p0, p1, p2, i * 0.01f);
+                Vector3 test = Bezier.BezierCurve(p0, p1, p2, (i - 1) / 99f);
                 YellowlineRenderer.SetPosition(i - 1, test);
             }
     

@@ -84,7 +84,6 @@ namespace Song.Unity.GameObjects
                     print(string.Format("{0} reach max: {1}", this.name, maxSize));
                     return null;
                 }
-                size++;
                 GameObject go;
                 if (goPrefab == null)
                 {
@@ -94,6 +93,13 @@ namespace Song.Unity.GameObjects
                 {
                     go = Instantiate(goPrefab) as GameObject;
                 }
+                // A failed load is logged, as in FillPool, and counts no slot.
+                if (!go)
+                {
+                    UnityEngine.Debug.LogError(path + "  null");
+                    return null;
+                }
+                size++;
                 go.name = goName;
                 go.transform.parent = this.transform;
                 go.transform.localPosition = Vector3.zero;

@@ -197,16 +197,17 @@ namespace jalriNor.Unity.GameObjects
     
     /// <summary>
     /// The first segment is looked up with GameObject.Find, and the rest as a path under it;
-    /// "A/B/C" finds A and then B/C below A.
+    /// "A/B/C" finds A and then B/C below A. A missing part gives null.
     /// </summary>
     public static GameObject FindByPath(string path)
     {
       var names = path.Split('/');
       GameObject go = GameObject.Find(names[0]);
-      if (names.Length > 1)
+      if (names.Length > 1 && go != null)
       {
         string childPath = path.Substring(names[0].Length+1);
-        go = go.transform.Find(childPath).gameObject;
+        var child = go.transform.Find(childPath);
+        go = child != null ? child.gameObject : null;
       }
 
       return go;

@@ -111,7 +111,7 @@ namespace player.Util.ngui
             return tween;
         }
 
-        public static void AddScaleTween(this GameObject obj, float scaleFrom = 1, float scaleTo = 1.05f, float duration = .8f, UITweener.Style style = UITweener.Style.PingPong, bool ignoreTimeScale = false,
+        public static void AddScaleTween(this GameObject obj, float scaleFrom = 1, float scaleTo = 1.05f, float duration = .8f, UITweener.Style style = UITweener.Style.PingPong, bool ignoreTimeScale = true,
                             Action onFinished = null)
         {
             //UI重置-屏幕分辨率修改会失效，所以暂时取消
@@ -128,6 +128,7 @@ namespace player.Util.ngui
             tween.to = Vector3.one * scaleTo;
             tween.enabled = true;
             tween.duration = duration;
+            tween.ignoreTimeScale = ignoreTimeScale;
             tween.ResetToBeginning();
             tween.ease = UITweener.Ease.InBounce;
             // The default PingPong never finishes, so onFinished is used only with Once.
