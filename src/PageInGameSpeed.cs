@@ -110,12 +110,16 @@ public class PageInGameSpeed : FullScreenUIForm
     }
 
 	/// <summary>
-	/// Coming back to the front also hides the start prompt, whether or not it was tapped.
+	/// Coming back to the front restores the score once the start prompt was tapped; before that
+	/// the prompt stays, so the player can still start.
 	/// </summary>
 	public override void OnFront()
 	{
 		base.OnFront();
-		TapStart();
+		if (!goTap.activeSelf)
+		{
+			TapStart();
+		}
 	}
 
 	private void TapStart()
