@@ -60,9 +60,8 @@ public class AssetManager : SingletonScript<AssetManager>
             // Names are trimmed before loading and caching. A repeated name makes Dictionary.Add
             // throw and stops the load.
             cached.Add(name, go);
-            // The list keeps the untrimmed entries, so manifest names can differ from cache keys
-            // by whitespace.
-            list.Add(nameRes[i]);
+            // The list keeps the trimmed names, so manifest names match the cache keys.
+            list.Add(name);
         }
 
         yield return null;
