@@ -158,7 +158,7 @@ namespace Host
         /// </summary>
         static void RegisterTrack()
         {
-            foreach (var tier in new[] { "Map0", "Map1", "Map2", "Map3", "4Map" })
+            foreach (var tier in new[] { "Map0", "Map1", "Map2", "Map3", "Map4" })
                 foreach (var variant in new[] { "_1", "_2" })
                     UnityPlayer.RegisterPrefab("Prefabs/Map/" + tier + variant, RoadSection);
             foreach (var color in new[] { ColorState.RED, ColorState.YELLOW, ColorState.BLUE })

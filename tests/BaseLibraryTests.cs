@@ -140,6 +140,8 @@ public class BaseLibraryTests
         Assert.Equal(new[] { "Map1_2", "Map2_1", "Map3_1" }, config.endlessJson.GetMaps(1));
         // Past the sheet the maps are generated: one per started block of five ids.
         Assert.Equal(3, config.endlessJson.GetMaps(12).Length);
+        // The fifth generated map is of tier 4, named like the others.
+        Assert.StartsWith("Map4_", config.endlessJson.GetMaps(20)[4]);
     }
 
     [Fact]

@@ -62,9 +62,8 @@ namespace Config.JsonConfig
                     }
                     else if (intLevel == 4)
                     {
-                        // Tier 4 is formatted as "4Map_n" rather than "Map4_n", unlike the other
-                        // tiers.
-                        levelInfoBuilder.Append(string.Format(",4{0}_{1}", mape, UnityEngine.Random.Range(1, 3)));
+                        // Tier 4 is formatted as "Map4_n", like the other tiers.
+                        levelInfoBuilder.Append(string.Format(",{0}4_{1}", mape, UnityEngine.Random.Range(1, 3)));
                     }
                     else
                     {
