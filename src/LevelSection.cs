@@ -142,7 +142,11 @@ public class LevelSection : SimpleSplineUser
         {
             if (carDis > z + GameConfig.PassReleaseDis)
             {
-				moveBall.GetComponentInChildren<MoveAnimation> ().Stop ();
+                // An item whose colour is none got no object to stop.
+                if (moveBall)
+                {
+                    moveBall.GetComponentInChildren<MoveAnimation> ().Stop ();
+                }
                 SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(moveBall);
                 return true;
             }
@@ -463,6 +467,8 @@ public class LevelSection : SimpleSplineUser
             return;
         }
 
+        // A reused section is preloaded again, so the nodes of the earlier load go first.
+        aiNodes.Clear();
         for (int i = 0; i < listBuckets.Count; ++i )
         {
             aiNodes.Add(new BarrierNode(listBuckets[i]));
@@ -1198,7 +1204,7 @@ public class LevelSection : SimpleSplineUser
         SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(levelEnd);
         SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(levelStart);
         SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(endPoint);
-        levelSpeed = levelEnd = levelStart = null;
+        levelSpeed = levelEnd = levelStart = endPoint = null;
         // int.MaxValue is beyond any item's z plus PassReleaseDis, so this releases every item and
         // every decor object.
         ReleasePassedItems(int.MaxValue);

@@ -1,5 +1,6 @@
 using System.Linq;
 using Control;
+using Song.Unity.GameObjects;
 using Song.Unity.UI;
 using UnityEngine;
 using Xunit;
@@ -29,5 +30,31 @@ public class GameplayTests
         Assert.True(game.isGameFinished);
         UnityPlayer.RunSeconds(0.6f);
         Assert.False(UIManager.Instance.GetPage("PageRevive_B").IsClose());
+    }
+
+    [Fact]
+    public void SectionReloadAndReleaseTest()
+    {
+        TestHost.Start();
+        GameManager game = GameManager.Instance;
+        LevelSection section = game.Car.curLevelSection;
+
+        // A moving ball of no colour has no object: reloading and releasing the section pass it by.
+        section.listMoveBuckets.Add(new LevelSection.MoveBallItem { ColorState = ColorState.NONE, z = 100 });
+        section.ReloadBarrierBall();
+        section.ReleaseAllBarrierItems();
+
+        // The end point goes back to the pool once, though the section is released again.
+        section.LoadEndPoint();
+        section.ReleaseAllBarrierItems();
+        GameObject inUse = ObjectPoolMgr.Instance.GetObj("EndPoint");
+        section.ReleaseAllBarrierItems();
+        Assert.NotSame(inUse, ObjectPoolMgr.Instance.GetObj("EndPoint"));
+
+        // Preloaded again in a race, the section holds one AI node per barrier row and speed pad.
+        game.gameMode = GameMode.Race;
+        section.PreLoad(1);
+        section.PreLoad(1);
+        Assert.Equal(section.listBuckets.Count + section.listSpeed.Count, section.aiNodes.Count);
     }
 }
