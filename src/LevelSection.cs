@@ -51,7 +51,7 @@ public class LevelSection : SimpleSplineUser
             // Pooled objects are reused, so references from an earlier load must be cleared.
             // Otherwise a lane that is empty this time would still hold and release another item's
             // object.
-            barrierBallLeft = barrierBallRight = barrierBallMid = barrierRightMost = null;
+            barrierBallLeft = barrierBallRight = barrierBallMid = barrierRightMost = objArrow = null;
         }
 
         public override bool Release(float carDis)
@@ -542,6 +542,7 @@ public class LevelSection : SimpleSplineUser
             GameObject dObj = SingletonScript<ObjectPoolMgr>.Instance.GetObj(di.name);
 			if (dObj == null) {
 				Debug.LogError (string.Format ("缺少建筑: {0}", di.name));
+				continue;
 			}
             this.AddLod(dObj);
             PlaceBarrier(dObj, dis, 0);
