@@ -122,7 +122,7 @@ public class GameModel : SingletonScript<GameModel> {
 	/// keeps the captured text, so one span yields 3 pieces and two spans yield 5.
 	/// </summary>
 	void TestRegClassicLevelDesc() {
-		Regex reg = new Regex(@"\[FFFF00\](.+)\[-\]");
+		Regex reg = new Regex(@"\[FFFF00\](.+?)\[-\]");
 		var all = model.SelectAll<jalriNor.Excel.ClassicLevel>();
 		for (int i = 0; i < all.Count; i++) {
 			var v = all[i];
