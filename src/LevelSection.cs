@@ -51,7 +51,7 @@ public class LevelSection : SimpleSplineUser
             // Pooled objects are reused, so references from an earlier load must be cleared.
             // Otherwise a lane that is empty this time would still hold and release another item's
             // object.
-            barrierBallLeft = barrierBallRight = barrierBallMid = barrierRightMost = null;
+            barrierBallLeft = barrierBallRight = barrierBallMid = barrierRightMost = objArrow = null;
         }
 
         public override bool Release(float carDis)
@@ -142,7 +142,11 @@ public class LevelSection : SimpleSplineUser
         {
             if (carDis > z + GameConfig.PassReleaseDis)
             {
-				moveBall.GetComponentInChildren<MoveAnimation> ().Stop ();
+                // An item whose colour is none got no object to stop.
+                if (moveBall)
+                {
+                    moveBall.GetComponentInChildren<MoveAnimation> ().Stop ();
+                }
                 SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(moveBall);
                 return true;
             }
@@ -463,6 +467,8 @@ public class LevelSection : SimpleSplineUser
             return;
         }
 
+        // A reused section is preloaded again, so the nodes of the earlier load go first.
+        aiNodes.Clear();
         for (int i = 0; i < listBuckets.Count; ++i )
         {
             aiNodes.Add(new BarrierNode(listBuckets[i]));
@@ -536,6 +542,7 @@ public class LevelSection : SimpleSplineUser
             GameObject dObj = SingletonScript<ObjectPoolMgr>.Instance.GetObj(di.name);
 			if (dObj == null) {
 				Debug.LogError (string.Format ("缺少建筑: {0}", di.name));
+				continue;
 			}
             this.AddLod(dObj);
             PlaceBarrier(dObj, dis, 0);
@@ -1198,7 +1205,7 @@ public class LevelSection : SimpleSplineUser
         SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(levelEnd);
         SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(levelStart);
         SingletonScript<ObjectPoolMgr>.Instance.ReleaseObj(endPoint);
-        levelSpeed = levelEnd = levelStart = null;
+        levelSpeed = levelEnd = levelStart = endPoint = null;
         // int.MaxValue is beyond any item's z plus PassReleaseDis, so this releases every item and
         // every decor object.
         ReleasePassedItems(int.MaxValue);
