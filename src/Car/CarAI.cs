@@ -80,17 +80,19 @@ namespace Car
                     checkColor = car.apperance.ColorState;
                     List<int> passableLane = node.GetPassableLane(checkColor, car.curLevelSection.laneType);
                     // Needs at least one open lane; an empty list throws here.
-                    int distance = Mathf.Abs(curLane - passableLane[0]);
+                    int lane = passableLane[0];
+                    int distance = Mathf.Abs(curLane - lane);
                     for (int i = 1; i < passableLane.Count; i++)
                     {
                         int dis = Mathf.Abs(curLane - passableLane[i]);
                         if (dis < distance)
                         {
                             distance = dis;
-                            curLane = passableLane[i];
+                            lane = passableLane[i];
                         }
                     }
-                    car.SetCarLane(passableLane[UnityEngine.Random.Range(0, curLane)]);
+                    curLane = lane;
+                    car.SetCarLane(curLane);
                 }
             }
         }
