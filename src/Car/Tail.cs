@@ -86,6 +86,7 @@ public class Tail : MonoBehaviour
 	
 	void LateUpdate ()
     {
+        if (!isDraw) return;
         // Shifts the history back one slot per frame; the oldest sample is dropped.
         for (int i = linePoints.Length - 1; i > 0; i--) {
             linePoints[i] = linePoints[i - 1];
@@ -215,8 +216,9 @@ public class Tail : MonoBehaviour
     /// 重置
     /// </summary>
 	public void reset(){
-        // Skips inactive objects; linePoints is only allocated in Start.
-        if (!gameObject.activeSelf) return;
+        // Skips inactive objects and a trail whose Start has not run yet: Start builds the mesh
+        // with every sample at the target already.
+        if (!gameObject.activeSelf || mesh == null) return;
         for (int i = 0; i < linePoints.Length; i++) {
 			linePoints[i] = Target.position;
 			dirRight[i] = Target.right;
@@ -242,6 +244,7 @@ public class Tail : MonoBehaviour
     /// 停止绘制
     /// </summary>
     public void stop() {
+		reset ();
 		isDraw = false;
 	}
 
@@ -296,7 +299,7 @@ public class Tail : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stopping leaves _Alpha at whatever value the tween last set.
+	/// Stopping puts _Alpha back to 1, wherever the blink was.
 	/// </summary>
 	public void InvincibleOff()
 	{
@@ -304,6 +307,7 @@ public class Tail : MonoBehaviour
 			return;
 		invincible_trail_sequence.Kill ();
 		invincible_trail_sequence = null;
+		material.SetFloat ("_Alpha", 1f);
 	}
 
 	public void UpdateTexture()
