@@ -237,14 +237,14 @@ public class CarManager : MonoBehaviour
         Vector3 localPosition = carTrans.transform.localPosition;
         if (curLevelSection.laneType == LevelSection.LaneType.L3)
         {
-            // L3 roads allow lanes 0 to 3 with spacing of road width / 2; others allow 0 to 4 with
-            // width / 3. For example, a width of 6 on L3 gives x of -3, 0, 3 and then 6, past the
-            // edge at lane 3.
-            lane = Mathf.Clamp(lane, 0, 3);
+            // L3 roads allow lanes 0 to 2 with spacing of road width / 2; others allow 0 to 3 with
+            // width / 3. For example, a width of 6 on L3 gives x of -3, 0 and 3, the last at the
+            // edge.
+            lane = Mathf.Clamp(lane, 0, 2);
         }
         else
         {
-            lane = Mathf.Clamp(lane, 0, 4);
+            lane = Mathf.Clamp(lane, 0, 3);
         }
         localPosition.x = -curLevelSection.GetHalfRoadWidth() + curLevelSection.GetRoadWidth() / (curLevelSection.laneType == LevelSection.LaneType.L3 ? 2 : 3) * lane;
         localPosition.y = 0.1f;
@@ -388,7 +388,7 @@ public class CarManager : MonoBehaviour
 
         apperance.SetTailSpeed(follower.speed);
         var add = follower.speed - old;
-        SpeedEffect(1f, targetFov: 85f, finished: () =>
+        SpeedEffect(duration, targetFov: 85f, finished: () =>
         {
             follower.speed -= add;
             apperance.SetTailSpeed(follower.speed);
@@ -417,7 +417,7 @@ public class CarManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Overlapping effects queue up; each ending removes the oldest entry, and the visuals end only
+    /// Overlapping effects queue up; each ending removes its own entry, and the visuals end only
     /// when none are left. The FOV reaches its target over half the duration, then eases back to 60
     /// over 3.5× the duration. seqFov is static, so all cars share it.
     /// </summary>
@@ -427,20 +427,21 @@ public class CarManager : MonoBehaviour
 
         GameManager.Instance.SpeedUpStart();
 
-        seqSpeedUps.Add(DOTween.Sequence()
+        Sequence seq = null;
+        seq = DOTween.Sequence()
             .AppendInterval(duration)
             .AppendCallback(() =>
             {
                 if (finished != null)
                     finished();
-                seqSpeedUps.RemoveAt(0);
+                seqSpeedUps.Remove(seq);
                 if (seqSpeedUps.Count == 0)
                 {
                     apperance.SpeedUpEffectOff();
                     GameManager.Instance.SpeedUpEnd();
                 }
-            })
-            );
+            });
+        seqSpeedUps.Add(seq);
         float in_time = 2.0f;
         float out_time = duration * 0.5f;
         float keep_time = duration * 3.5f;
