@@ -21,7 +21,7 @@ public class Decor : AbsBarrier
     
     }
     
-    void Reset()
+    public override void Reset()
     {
         base.Reset();
         // The child comes from Awake, so this check covers a Reset that runs before Awake.
