@@ -78,10 +78,12 @@ public class DlgDailyBonus : PopUpUIForm
             AddBonus(dailyBonus[i]);
         }
 
-        // claimed_count only advances when daily_count is within the table size. Otherwise it
-        // stays unchanged.
+        // claimed_count advances to daily_count, or to the table size when daily_count is past
+        // it, so the rewards granted above are not granted again.
         if(GameContext.Instance.daily_count <= dailyBonus.Count)
             GameContext.Instance.claimed_count = GameContext.Instance.daily_count;
+        else
+            GameContext.Instance.claimed_count = dailyBonus.Count;
         
         SingletonScript<UIManager>.Instance.Last();
     }

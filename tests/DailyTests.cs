@@ -38,6 +38,18 @@ public class DailyTests
     }
 
     [Fact]
+    public void DailyBonusPastTheLastDayGrantedOnceTest()
+    {
+        TestHost.Start();
+        for (int day = 1; day <= 6; day++)
+            TestHost.Do(Tomorrow(day));
+        // Seven days against six bonus rows: one claim grants all six, a second claim nothing.
+        Assert.Contains("lb_num_coin: 800", TestHost.Do("click PageMain_B/btn_daily", "click DailyAward_tanchuang_anniu", "wait 2"));
+        Assert.Contains("lb_num_coin: 800", TestHost.Do("click PageMain_B/btn_daily", "click DailyAward_tanchuang_anniu", "wait 2"));
+        Assert.Equal(6, Context.claimed_count);
+    }
+
+    [Fact]
     public void DailyTaskClaimTest()
     {
         TestHost.Start();
