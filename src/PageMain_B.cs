@@ -22,7 +22,7 @@ public class PageMain_B : FullScreenUIForm
     private UILabel lbLevelTrick;
 
     private bool firstShowRate = true;
-    private bool checkReard = true;
+    private bool checkReard;
     private PresentManager presentManager;
 
     public PageMain_B()
@@ -150,8 +150,7 @@ public class PageMain_B : FullScreenUIForm
         }
         UIManager.Instance.Show("FixedCoin");
 
-        // checkReard starts true, so CheckRewards runs only after something else has cleared the
-        // flag.
+        // Rewards are checked only on the first Show of this page instance.
         if (!this.checkReard)
         {
             this.checkReard = true;

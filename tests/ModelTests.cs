@@ -38,6 +38,19 @@ public class ModelTests
     }
 
     [Fact]
+    public void RewardLeftPendingIsShownOnTheNextLaunchTest()
+    {
+        TestHost.Start();
+        TestHost.Do("click PageMain_B/btn_daily", "click DailyAward_tanchuang_anniu", "wait 2");
+        // Three finished games earn a gold reward; the game ends before it is shown.
+        var gold = SingletonScript<GameModel>.Instance.model.SelectAll<GoldConfig>().First(g => g.type == "level_finish_count");
+        Singleton<GameContext>.Instance.level_finish_count = gold.unlockCount;
+        TestHost.Restart();
+        TestHost.Do("wait 2");
+        Assert.Equal(50 + gold.RewardCount, Singleton<GameContext>.Instance.gold_count);
+    }
+
+    [Fact]
     public void DailyTasksOpenByDayAndAboveWaitsForTheOthersTest()
     {
         TestHost.Start();
