@@ -40,8 +40,8 @@ public static class Release {
     }
 
     public static bool IsTaskClaimable(this jalriNor.Excel.DailyTask task) {
-        // An "Above" task is claimable once every other task of the same Day is claimed, or when
-        // it is alone; its own progress is not checked.
+        // An unclaimed "Above" task is claimable once every other task of the same Day is claimed,
+        // or when it is alone; its own progress is not checked.
         if (task.Task.Equals("Above")) {
             var dailyTaskList = SingletonScript<GameModel>.Instance.model.SelectAll<DailyTask>();
             for (int i = 0; i < dailyTaskList.Count; i++) {
@@ -52,7 +52,7 @@ public static class Release {
 					}
                 }
             }
-            return true;
+            return !task.IsClaim;
         }
         // Needs unclaimed and progress at target, e.g. NowValue 5 of Target 5.
         return !task.IsClaim && task.NowValue >= task.Target;

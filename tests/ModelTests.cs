@@ -68,5 +68,8 @@ public class ModelTests
         }
         Assert.Equal(above.id, model.GetDailyTaskClaimableDay().id);
         Assert.Equal(model.GetDailyTask(above.Sort).id, above.id);
+        // Once claimed, it is not claimable again.
+        above.IsClaim = true;
+        Assert.False(Release.IsTaskClaimable(above));
     }
 }
