@@ -1,5 +1,6 @@
 using Song.Unity.GameObjects;
 using Song.Unity.UI;
+using UI.UIForms;
 using UnityEngine;
 using Xunit;
 
@@ -77,5 +78,17 @@ public class UiTests
         Assert.Null(ui.CurrentPage);
         Assert.True(page.IsClose());
         Assert.True(fix.IsClose());
+    }
+
+    [Fact]
+    public void CoinCounterEndsOnTheGoldCountTest()
+    {
+        TestHost.Start();
+        UIManager.Instance.GetPage<FixedCoin>().showReduceAni = false;
+        // Gold rises, then falls before the count-up ends.
+        DataManager.Instance.AddGold(100);
+        TestHost.Do("wait 0.5");
+        DataManager.Instance.AddGold(-30);
+        Assert.Contains("lb_num_coin: 70", TestHost.Do("wait 2"));
     }
 }

@@ -98,7 +98,7 @@ namespace UI.UIForms
         void OnGoldChange(string key, int oldValue, int newValue, params object[] messages)
         {
             // Gains always animate; losses animate only when showReduceAni is set, otherwise the
-            // label jumps.
+            // label jumps and a running count-up stops.
             if (showReduceAni || newValue > oldValue)
             {
                 curNum = oldValue; nextNum = newValue; showAnimation = true; time = 0;
@@ -106,6 +106,7 @@ namespace UI.UIForms
             else
             {
                 lbNumCoin.text = newValue.ToString();
+                showAnimation = false;
             }
         }
 
