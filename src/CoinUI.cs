@@ -244,9 +244,9 @@ public class CoinUI : MonoBehaviour
                 if (o.activeInHierarchy)
                 {
                     float pp = xCurv.Evaluate(progress - delayDict[o]);
-                    // A coin is counted as arrived only when xCurv goes above 1. If the curve
-                    // never goes past 1, count never reaches 0 and this loop never ends.
-                    if (pp > 1)
+                    // A coin is counted as arrived once xCurv reaches 1, so a curve that ends on 1
+                    // lets count reach 0 and ends this loop.
+                    if (pp >= 1)
                     {
                         pp = 1;
                         count--;
