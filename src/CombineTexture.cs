@@ -15,7 +15,7 @@ public class CombineTexture : MonoBehaviour {
         // Throws if no object has the "SkinCamera" tag.
         cam = skinCamera.GetComponent<Camera>();
     }
-    void Start()
+    void OnEnable()
     {
         tex = new RenderTexture(288, 320, 16);
         cam.targetTexture = tex;
@@ -50,7 +50,7 @@ public class CombineTexture : MonoBehaviour {
             cam.targetTexture = null;
         }
         gameObject.GetComponent<UITexture>().mainTexture = null;
-        // The texture is made in Start, so it is destroyed here and cleared on the camera and
+        // The texture is made in OnEnable, so it is destroyed here and cleared on the camera and
         // widget first.
         GameObject.Destroy(tex);
         tex = null;
