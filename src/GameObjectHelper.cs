@@ -62,8 +62,9 @@ public static class GameObjectHelper
 	public static Transform[] getAllChildren (this Transform parent)
 	{
 		// GetComponentsInChildren includes the parent itself, so the result array is one shorter
-		// and the parent is skipped when copying.
-		var allChildren = parent.GetComponentsInChildren<Transform>();
+		// and the parent is skipped when copying. Inactive objects are listed too, so the parent
+		// is there even when it is inactive.
+		var allChildren = parent.GetComponentsInChildren<Transform>(true);
 		var allChildrenWithoutMySelf = new Transform[allChildren.Length - 1];
 		int idx = 0;
 		
@@ -87,6 +88,10 @@ public static class GameObjectHelper
 		
 		for (int i = 0; i < children.Length; i++) {
 			
+			// A descendant of a child destroyed earlier in the loop is already gone; reading its
+			// name would throw.
+			if (children[i] == null)
+				continue;
 			bool shouldClear = false;
 			
 			for (int c = 0; c < contains.Length; ++c)
@@ -101,8 +106,7 @@ public static class GameObjectHelper
 			}
 			if (!shouldClear)
 				continue;
-			// DestroyImmediate removes the object at once; a child may already be gone here if an
-			// ancestor was destroyed earlier in the loop.
+			// DestroyImmediate removes the object at once, with its descendants.
 			UnityEngine.Object.DestroyImmediate(children[i].gameObject);
 			
 		}
@@ -124,9 +128,9 @@ public static class GameObjectHelper
 
 	public static void SetActiveAll(Transform root,bool active)
 	{
-		// Sets every descendant as well as the root, so each object's own active flag ends up
-		// equal to the argument.
-		var joints = root.GetComponentsInChildren<Transform>();
+		// Sets every descendant, inactive ones included, as well as the root, so each object's
+		// own active flag ends up equal to the argument.
+		var joints = root.GetComponentsInChildren<Transform>(true);
 		foreach (Transform  joint in joints) 
 		{
 			joint.gameObject.active = active;

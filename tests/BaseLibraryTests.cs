@@ -46,6 +46,29 @@ public class BaseLibraryTests
         Assert.Equal(1f, helper.Progress);
     }
 
+    [Fact]
+    public void GameObjectHelperReachesInactiveAndNestedChildren()
+    {
+        UnityPlayer.Reset();
+        var root = new GameObject("root").transform;
+        var wheel = new GameObject("wheel").transform;
+        wheel.parent = root;
+        new GameObject("wheel_cap").transform.parent = wheel;
+        var body = new GameObject("body").transform;
+        body.parent = root;
+        body.gameObject.SetActive(false);
+
+        // A matched child's destroyed descendant is skipped.
+        root.ClearChildren("wheel");
+        Assert.Equal(1, root.childCount);
+
+        GameObjectHelper.SetActiveAll(root, true);
+        Assert.True(body.gameObject.activeSelf);
+
+        root.gameObject.SetActive(false);
+        Assert.Same(body, GameObjectHelper.FindFromAllChildren(root, "body"));
+    }
+
     static long LocalSeconds(int day, int hour, int minute)
     {
         return TimeHelper.DateTime2JavaUtcSecond(new DateTime(2020, 3, day, hour, minute, 0, DateTimeKind.Local).ToUniversalTime());

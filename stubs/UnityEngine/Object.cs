@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object and HideFlags (Unity engine): names, Unity's destroyed-equals-null,
-// Instantiate (a copy of the object tree), Destroy at the end of the frame, DontDestroyOnLoad, Find*OfType.
+// Instantiate (a copy of the object tree), Destroy at the end of the frame, DontDestroyOnLoad, Find*OfType,
+// MissingReferenceException for the name of a component of a destroyed object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,6 +14,11 @@ namespace UnityEngine
         HideAndDontSave = 61
     }
 
+    public class MissingReferenceException : SystemException
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public class Object
     {
         string m_Name = "";
@@ -20,12 +26,17 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        /// <summary>A component shares the name of its GameObject.</summary>
+        /// <summary>
+        /// A component shares the name of its GameObject. Once the object is destroyed (after its
+        /// OnDestroy calls) a component's name throws, as in Unity.
+        /// </summary>
         public string name
         {
             get
             {
                 var c = this as Component;
+                if (IsGoneComponent)
+                    throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
                 return c != null && c.m_GameObject != null ? c.m_GameObject.name : m_Name;
             }
             set
@@ -35,6 +46,16 @@ namespace UnityEngine
                     c.m_GameObject.name = value;
                 else
                     m_Name = value;
+            }
+        }
+
+        /// <summary>A component of a destroyed object: Unity throws on its name and prints it as "null".</summary>
+        bool IsGoneComponent
+        {
+            get
+            {
+                var c = this as Component;
+                return !ReferenceEquals(c, null) && m_Destroyed && (ReferenceEquals(c.m_GameObject, null) || c.m_GameObject.m_Destroyed);
             }
         }
 
@@ -75,6 +96,8 @@ namespace UnityEngine
 
         public override string ToString()
         {
+            if (IsGoneComponent)
+                return "null";
             return name + " (" + GetType().FullName + ")";
         }
 
