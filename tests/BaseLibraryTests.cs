@@ -6,6 +6,7 @@ using brinenor.scene;
 using brinenor.util.time;
 using Config.JsonConfig;
 using Song.Unity;
+using Song.Unity.Sound;
 using UnityEngine;
 using Util;
 using Xunit;
@@ -13,6 +14,10 @@ using Xunit;
 public class BaseLibraryTests
 {
     class TestLoadingHelper : BaseLoadingHelper<TestLoadingHelper>
+    {
+    }
+
+    class TestSoundManager : AbsSoundManager<TestSoundManager>
     {
     }
 
@@ -67,6 +72,25 @@ public class BaseLibraryTests
 
         root.gameObject.SetActive(false);
         Assert.Same(body, GameObjectHelper.FindFromAllChildren(root, "body"));
+    }
+
+    [Fact]
+    public void MusicPlayedAgainRunsItsWholeClip()
+    {
+        UnityPlayer.Reset();
+        var music = new GameObject("music").AddComponent<AudioSource>();
+        music.clip = new AudioClip { length = 1f };
+        var sounds = TestSoundManager.Instance;
+
+        sounds.PlayMusic(music);
+        UnityPlayer.RunSeconds(0.6f);
+        sounds.PlayMusic(music);
+        UnityPlayer.RunSeconds(0.6f);
+        Assert.True(music.isPlaying);
+        Assert.Contains(music, sounds.currentMusics);
+        UnityPlayer.RunSeconds(0.6f);
+        Assert.False(music.isPlaying);
+        Assert.Empty(sounds.currentMusics);
     }
 
     static long LocalSeconds(int day, int hour, int minute)

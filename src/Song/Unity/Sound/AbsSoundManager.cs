@@ -27,6 +27,11 @@ namespace Song.Unity.Sound
         /// The running fade per source. It is killed when that source is played again.
         /// </summary>
         Dictionary<AudioSource, Tweener> tweenFade = new Dictionary<AudioSource, Tweener>();
+        /// <summary>
+        /// Plays counted per music source. A delayed stop acts only when no later play of its
+        /// source has started, so an earlier playback's delay cannot cut the new one short.
+        /// </summary>
+        Dictionary<AudioSource, int> musicPlays = new Dictionary<AudioSource, int>();
         protected int musicCount = 3;
         protected int soundCount = 30;
         public virtual bool IsPlaying(string name)
@@ -83,13 +88,16 @@ namespace Song.Unity.Sound
             return audioSource.isPlaying;
         }
         /// <summary>
-        /// Non-looping music is dropped from currentMusics once its clip length has passed, via a
-        /// WaitForRealSeconds delay.
+        /// Non-looping music is dropped from currentMusics once its clip length has passed since
+        /// its latest play, via a WaitForRealSeconds delay.
         /// </summary>
         public virtual void PlayMusic(AudioSource audioSource)
         {
             if (audioSource == null)
                 return;
+            int plays;
+            musicPlays.TryGetValue(audioSource, out plays);
+            musicPlays[audioSource] = plays + 1;
             // Replaying a source already in the list does not move it to the end, so it keeps its
             // place in eviction order.
             Enqueue(audioSource, currentMusics, musicCount);
@@ -111,7 +119,13 @@ namespace Song.Unity.Sound
         }
         protected IEnumerator StopMusicDelayC(AudioSource audioSource, float delay)
         {
+            int play;
+            musicPlays.TryGetValue(audioSource, out play);
             yield return new WaitForRealSeconds(delay);
+            int latest;
+            musicPlays.TryGetValue(audioSource, out latest);
+            if (latest != play)
+                yield break;
             //停止播放
             StopMusic(audioSource);
         }
