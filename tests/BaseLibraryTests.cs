@@ -15,6 +15,10 @@ public class BaseLibraryTests
 {
     class TestLoadingHelper : BaseLoadingHelper<TestLoadingHelper>
     {
+        public void Begin()
+        {
+            BeginProgress();
+        }
     }
 
     class TestSoundManager : AbsSoundManager<TestSoundManager>
@@ -49,6 +53,12 @@ public class BaseLibraryTests
         // The delegate is half of the weight; the coroutine counts only once it has ended.
         Assert.Equal(new[] { 0.5f, 0.5f, 0.5f, 1f }, progress);
         Assert.Equal(1f, helper.Progress);
+        Assert.False(helper.isLoadingFinished);
+
+        // Run as the helper's own coroutine, the end of the processes finishes the loading.
+        helper.Begin();
+        UnityPlayer.RunFrames(5);
+        Assert.True(helper.isLoadingFinished);
     }
 
     [Fact]

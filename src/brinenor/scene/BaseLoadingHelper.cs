@@ -46,7 +46,7 @@ namespace brinenor.scene {
         }
 
         protected void BeginProgress () {
-            StartCoroutine (ProcessC ());
+            StartCoroutine (ProcessC (OnFinished));
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace brinenor.scene {
             return ProcessC ();
         }
 
-        IEnumerator ProcessC () {
+        IEnumerator ProcessC (Action onFinished = null) {
             // Resets timeScale to 1 so scaled-time yields such as WaitForSeconds inside processes
             // do not stall after a pause.
             Time.timeScale = 1;
@@ -112,6 +112,8 @@ namespace brinenor.scene {
                     IncreaseProgress (adapter.GetWeight ());
                 }
             }
+            if (onFinished != null)
+                onFinished ();
         }
 
         public void IncreaseProgress (int inc) {
