@@ -171,12 +171,13 @@ namespace brinenor.ui
         }
 
         /// <summary>
-        /// Only the main instance is reset here, so a destroyed background root is not rebuilt
-        /// through BgInstance.
+        /// Only the main root clears the main instance, so destroying the background root leaves
+        /// the main one in use.
         /// </summary>
         private void OnDestroy()
         {
-            mInstance = null;
+            if (mInstance == this)
+                mInstance = null;
         }
     }
 }
