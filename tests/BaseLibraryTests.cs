@@ -10,6 +10,7 @@ using jalriNor.Cs;
 using jalriNor.Cs.Delegates;
 using player.Util;
 using Song.Unity;
+using Song.Unity.Sound;
 using UnityEngine;
 using Util;
 using Xunit;
@@ -17,6 +18,14 @@ using Xunit;
 public class BaseLibraryTests
 {
     class TestLoadingHelper : BaseLoadingHelper<TestLoadingHelper>
+    {
+        public void Begin()
+        {
+            BeginProgress();
+        }
+    }
+
+    class TestSoundManager : AbsSoundManager<TestSoundManager>
     {
     }
 
@@ -48,6 +57,54 @@ public class BaseLibraryTests
         // The delegate is half of the weight; the coroutine counts only once it has ended.
         Assert.Equal(new[] { 0.5f, 0.5f, 0.5f, 1f }, progress);
         Assert.Equal(1f, helper.Progress);
+        Assert.False(helper.isLoadingFinished);
+
+        // Run as the helper's own coroutine, the end of the processes finishes the loading.
+        helper.Begin();
+        UnityPlayer.RunFrames(5);
+        Assert.True(helper.isLoadingFinished);
+    }
+
+    [Fact]
+    public void GameObjectHelperReachesInactiveAndNestedChildren()
+    {
+        UnityPlayer.Reset();
+        var root = new GameObject("root").transform;
+        var wheel = new GameObject("wheel").transform;
+        wheel.parent = root;
+        new GameObject("wheel_cap").transform.parent = wheel;
+        var body = new GameObject("body").transform;
+        body.parent = root;
+        body.gameObject.SetActive(false);
+
+        // A matched child's destroyed descendant is skipped.
+        root.ClearChildren("wheel");
+        Assert.Equal(1, root.childCount);
+
+        GameObjectHelper.SetActiveAll(root, true);
+        Assert.True(body.gameObject.activeSelf);
+
+        root.gameObject.SetActive(false);
+        Assert.Same(body, GameObjectHelper.FindFromAllChildren(root, "body"));
+    }
+
+    [Fact]
+    public void MusicPlayedAgainRunsItsWholeClip()
+    {
+        UnityPlayer.Reset();
+        var music = new GameObject("music").AddComponent<AudioSource>();
+        music.clip = new AudioClip { length = 1f };
+        var sounds = TestSoundManager.Instance;
+
+        sounds.PlayMusic(music);
+        UnityPlayer.RunSeconds(0.6f);
+        sounds.PlayMusic(music);
+        UnityPlayer.RunSeconds(0.6f);
+        Assert.True(music.isPlaying);
+        Assert.Contains(music, sounds.currentMusics);
+        UnityPlayer.RunSeconds(0.6f);
+        Assert.False(music.isPlaying);
+        Assert.Empty(sounds.currentMusics);
     }
 
     static long LocalSeconds(int day, int hour, int minute)
