@@ -124,10 +124,10 @@ namespace Car
 				}
 			}
 		}
-		public void SetBoom(bool flag)
+		public void SetBoom(bool active)
 		{
-			this.boom.SetActive(flag);
-			ParticleHelper.TurnParticles(this.boom, flag);
+			this.boom.SetActive(active);
+			ParticleHelper.TurnParticles(this.boom, active);
 		}
 		private void ChangeCarSkin(string key, string oldValue, string newValue, params object[] messages)
 		{
@@ -166,18 +166,18 @@ namespace Car
 			}
 			// Tail placement comes from the current car's config, not the tail's config. This is
 			// why a car change must re-run InitTail.
-			CarBean bean2 = jalriNor.Unity.GlobalSingletonScript<Config.JsonConfig.JsonConfig>.Instance.carJson.GetBean(Singleton<GameContext>.Instance.car_config);
+			CarBean carBean = jalriNor.Unity.GlobalSingletonScript<Config.JsonConfig.JsonConfig>.Instance.carJson.GetBean(Singleton<GameContext>.Instance.car_config);
 			for (int i = 0; i < this.goTail.Length; i++)
 			{
 				GameObjectHelper.SetParentZero(this.goTail[i].transform, this.carTrans);
-				this.goTail[i].transform.localPosition = new Vector3(0f, this.tailOffsetY, (float)bean2.z);
+				this.goTail[i].transform.localPosition = new Vector3(0f, this.tailOffsetY, (float)carBean.z);
 			}
 			// A pair of tails is mirrored across the car's centre line. For example, x = 0.5 puts
 			// them at +0.5 and -0.5, both at the car's z.
 			if (bean.count == 2)
 			{
-				this.goTail[0].transform.localPosition = new Vector3((float)bean2.x, this.tailOffsetY, (float)bean2.z);
-				this.goTail[1].transform.localPosition = new Vector3(-(float)bean2.x, this.tailOffsetY, (float)bean2.z);
+				this.goTail[0].transform.localPosition = new Vector3((float)carBean.x, this.tailOffsetY, (float)carBean.z);
+				this.goTail[1].transform.localPosition = new Vector3(-(float)carBean.x, this.tailOffsetY, (float)carBean.z);
 			}
 			// The trail renderers are rebuilt to match the new tails. SetTailSpeed and
 			// SetTailColor only touch the objects in this array.
@@ -341,16 +341,16 @@ namespace Car
 			ParticleHelper.TurnParticles(this.jiasu, false);
 			this.SetMotionBlur(false);
 		}
-		public void SetJumpAirEffect(bool flag)
+		public void SetJumpAirEffect(bool enable)
 		{
 			if (this.jumpLineRenderers != null)
 			{
 				for (int i = 0; i < this.jumpLineRenderers.Length; i++)
 				{
-					this.jumpLineRenderers[i].enabled = flag;
+					this.jumpLineRenderers[i].enabled = enable;
 				}
 			}
-			if (flag)
+			if (enable)
 			{
 				// Forcing a LateUpdate refreshes the trail positions immediately on enable, so no
 				// stale segment is drawn for a frame. This line expects at least two
@@ -371,18 +371,18 @@ namespace Car
 			{
 				this.jumpEffect.Kill(false);
 			}
-			Animator component = base.GetComponentInChildren<Animator>();
-			component.enabled = true;
-			component.Play("xuanzhuan_01");
+			Animator animator = base.GetComponentInChildren<Animator>();
+			animator.enabled = true;
+			animator.Play("xuanzhuan_01");
 		}
 		public void StageJumpEffectOff()
 		{
 			ParticleHelper.TurnParticles(this.jiasuxian, false);
 			ParticleHelper.TurnParticles(this.jiasu, false);
 			this.SetJumpAirEffect(false);
-			Animator component = base.GetComponentInChildren<Animator>();
-			component.enabled = true;
-			component.Play("chedong");
+			Animator animator = base.GetComponentInChildren<Animator>();
+			animator.enabled = true;
+			animator.Play("chedong");
 			// The air tail is reattached to the car and zeroed, undoing any reparenting that
 			// happened during the jump.
 			this.jumpAirTail.transform.parent = this.carTrans;
@@ -390,45 +390,45 @@ namespace Car
 		}
 		public void FinishedRaceAnim()
 		{
-			Animator component = base.GetComponentInChildren<Animator>();
-			component.enabled = true;
-			component.Play("zhongdian");
+			Animator animator = base.GetComponentInChildren<Animator>();
+			animator.enabled = true;
+			animator.Play("zhongdian");
 		}
 		private GameObject AddCar(ColorState color, string carId)
 		{
 			CarConfig car = SingletonScript<GameModel>.Instance.GetCar(carId);
-			GameObject obj = SingletonScript<ObjectPoolMgr>.Instance.GetObj(Utils.GetCarName(color), Utils.GetCarPath(color, car), true);
-			obj.transform.SetParent(this.carTrans);
-			obj.transform.localPosition = Vector3.zero;
-			obj.transform.localEulerAngles = Vector3.zero;
+			GameObject body = SingletonScript<ObjectPoolMgr>.Instance.GetObj(Utils.GetCarName(color), Utils.GetCarPath(color, car), true);
+			body.transform.SetParent(this.carTrans);
+			body.transform.localPosition = Vector3.zero;
+			body.transform.localEulerAngles = Vector3.zero;
 			this.carTrans.tag = "Car";
-			CachedMaterialColor component = obj.GetComponent<CachedMaterialColor>();
-			if (component != null)
+			CachedMaterialColor materialColor = body.GetComponent<CachedMaterialColor>();
+			if (materialColor != null)
 			{
-				component.SetOrigin();
+				materialColor.SetOrigin();
 			}
-			obj.tag = "Car";
-			NGUITools.SetLayer(obj, LayerMask.NameToLayer("che"));
+			body.tag = "Car";
+			NGUITools.SetLayer(body, LayerMask.NameToLayer("che"));
 			// A trigger collider needs a Rigidbody for trigger events to fire. Gravity is disabled
 			// so the body does not fall.
-			BoxCollider boxCollider = NGUITools.AddMissingComponent<BoxCollider>(obj);
+			BoxCollider boxCollider = NGUITools.AddMissingComponent<BoxCollider>(body);
 			boxCollider.isTrigger = true;
-			Rigidbody rigidbody = NGUITools.AddMissingComponent<Rigidbody>(obj);
+			Rigidbody rigidbody = NGUITools.AddMissingComponent<Rigidbody>(body);
 			rigidbody.useGravity = false;
 			// Wheels are looked up by the names lun1 to lun4. Any that are missing are skipped, so
 			// a body may contribute fewer than four wheels.
 			for (int i = 1; i <= 4; i++)
 			{
-				Transform transform = obj.transform.Find(string.Format("lun{0}", i));
-				if (!transform)
+				Transform wheel = body.transform.Find(string.Format("lun{0}", i));
+				if (!wheel)
 				{
 					continue;
 				}
-				SpeedCarWheel speedCarWheel = NGUITools.AddMissingComponent<SpeedCarWheel>(transform.gameObject);
+				SpeedCarWheel speedCarWheel = NGUITools.AddMissingComponent<SpeedCarWheel>(wheel.gameObject);
 				speedCarWheel.speed = 400f;
 				this.wheels.Add(speedCarWheel);
 			}
-			return obj;
+			return body;
 		}
 		public virtual void ChangeColorState(ColorState colorState)
 		{
@@ -482,24 +482,24 @@ namespace Car
 				this.seqEnter.Kill(false);
 				this.seqEnter = null;
 			}
-			GameObject gameObject;
+			GameObject body;
 			// The entry animation plays on the visible body, checked in the order blue, red,
 			// yellow.
 			if (this.blueCar.activeSelf)
 			{
-				gameObject = this.blueCar;
+				body = this.blueCar;
 			}
 			else if (this.redCar.activeSelf)
 			{
-				gameObject = this.redCar;
+				body = this.redCar;
 			}
 			else
 			{
-				gameObject = this.yellowCar;
+				body = this.yellowCar;
 			}
-			Animator component = gameObject.GetComponent<Animator>();
-			component.enabled = true;
-			component.Play("jinru");
+			Animator animator = body.GetComponent<Animator>();
+			animator.enabled = true;
+			animator.Play("jinru");
 			this.seqEnter = DOTween.Sequence().AppendInterval(0.5f).AppendCallback(delegate
 			{
 				SingletonScript<UIManager>.Instance.Show(UIConfig.PageMain, new object[0]);
@@ -558,8 +558,8 @@ namespace Car
 				}
 			}
 			// The effect always uses the blue body's cheshen mesh, whatever the current color is.
-			MeshFilter component = this.blueCar.transform.Find("cheshen").GetComponent<MeshFilter>();
-			SingletonScript<EffectManager>.Instance.PlayCollideBucketEffect(Utils.GetEffectName(barrier), Vector3.zero, Vector3.zero, this.carTrans, 2f, component.mesh);
+			MeshFilter meshFilter = this.blueCar.transform.Find("cheshen").GetComponent<MeshFilter>();
+			SingletonScript<EffectManager>.Instance.PlayCollideBucketEffect(Utils.GetEffectName(barrier), Vector3.zero, Vector3.zero, this.carTrans, 2f, meshFilter.mesh);
 		}
 		public void CollideMiss(ColorState barrierColor, bool avoidScore)
 		{
@@ -582,8 +582,8 @@ namespace Car
 		{
 			this.ChangeColorState(color);
 			SingletonScript<ColorThemeManager>.Instance.SetTheme(color);
-			MeshFilter component = this.blueCar.transform.Find("cheshen").GetComponent<MeshFilter>();
-			SingletonScript<EffectManager>.Instance.PlayCollideBucketEffect(Utils.GetChangeEffectName(color), new Vector3(0f, 0.42f, 0f), Vector3.zero, this.carTrans, 2f, component.mesh);
+			MeshFilter meshFilter = this.blueCar.transform.Find("cheshen").GetComponent<MeshFilter>();
+			SingletonScript<EffectManager>.Instance.PlayCollideBucketEffect(Utils.GetChangeEffectName(color), new Vector3(0f, 0.42f, 0f), Vector3.zero, this.carTrans, 2f, meshFilter.mesh);
 			SingletonScript<GameEventHandler>.Instance.Notify(GameEvent.ChangeColor, new object[0]);
 		}
 		public void SetLight(bool active)
