@@ -71,12 +71,12 @@ namespace Car
                 node = aiNodes.Peek();
             }
             // Nodes are told apart by hash, so each is checked once unless the car colour changes.
-            int c = node.GetHashCode();
-            if (!isCheck.ContainsKey(c) || checkColor != car.apperance.ColorState)
+            int hash = node.GetHashCode();
+            if (!isCheck.ContainsKey(hash) || checkColor != car.apperance.ColorState)
             {
                 if (car.follower.curDistance + DIS >= node.z)
                 {
-                    isCheck[c] = true;
+                    isCheck[hash] = true;
                     checkColor = car.apperance.ColorState;
                     List<int> passableLane = node.GetPassableLane(checkColor, car.curLevelSection.laneType);
                     // Needs at least one open lane; an empty list throws here.
