@@ -10,7 +10,7 @@ namespace Car
         public Renderer[] renderers;
 
         TimeAcc acc = new TimeAcc(0.1f, false);
-        bool flag = true;
+        bool nextVisible = true;
         bool running;
 
         /// <summary>
@@ -27,19 +27,19 @@ namespace Car
             {
                 for (int i = 0; i < renderers.Length; i++)
                 {
-                    renderers[i].enabled = flag;
+                    renderers[i].enabled = nextVisible;
                 }
-                flag = !flag;
+                nextVisible = !nextVisible;
             }
             // With time stopped, the car is forced visible so a paused game never shows it hidden
             // mid-blink.
-            if (Time.timeScale == 0 && !flag)
+            if (Time.timeScale == 0 && !nextVisible)
             {
                 for (int i = 0; i < renderers.Length; i++)
                 {
                     renderers[i].enabled = true;
                 }
-                flag = true;
+                nextVisible = true;
             }
         }
 
