@@ -141,7 +141,7 @@ public class Tail : MonoBehaviour
 		verticesArray = new Vector3[linePoints.Length * 2];
 		normalsArray = new Vector3[linePoints.Length * 2];
 		uvArray = new Vector2[linePoints.Length * 2];
-        List<int> list = new List<int>();
+        List<int> triangles = new List<int>();
         List<Color> colors = new List<Color>();
         for (int i = 0; i < linePoints.Length; i++) {
             Vector3 scale = dirRight[i] * width;
@@ -158,14 +158,14 @@ public class Tail : MonoBehaviour
 		// stops at the last pair.
 		for (int i = 0; i < verticesArray.Length && i + 3 < verticesArray.Length; i += 2) {
             //triangle 0
-            list.Add(i);
-            list.Add(i + 1);
-            list.Add(i + 3);
+            triangles.Add(i);
+            triangles.Add(i + 1);
+            triangles.Add(i + 3);
 
             //triangle 1
-            list.Add(i);
-            list.Add(i + 3);
-            list.Add(i + 2);
+            triangles.Add(i);
+            triangles.Add(i + 3);
+            triangles.Add(i + 2);
         }
 		for (int i = 0; i < verticesArray.Length; i+=2) {
 			uvArray[i] = new Vector2(0, 1);
@@ -175,7 +175,7 @@ public class Tail : MonoBehaviour
 		mesh.normals = normalsArray;
 		mesh.uv = uvArray;
 		mesh.colors = colors.ToArray();
-		mesh.triangles = list.ToArray();
+		mesh.triangles = triangles.ToArray();
         mesh.RecalculateBounds();
         mesh.MarkDynamic();
     }
