@@ -117,20 +117,20 @@ namespace Car
         {
             float duration = 0.51f;
             float txDuration = 1.02f;
-            float y = 0.6666667f;
+            float scale = 0.6666667f;
 
             Clear();
             tweenMoveY = DOTween.Sequence()
-                .Append(Camera.main.transform.DOLocalMoveY(originCameraLocalPos.y * y, duration))
+                .Append(Camera.main.transform.DOLocalMoveY(originCameraLocalPos.y * scale, duration))
                 .Append(Camera.main.transform.DOLocalMoveY(originCameraLocalPos.y, txDuration));
 
             tweenMoveZ = DOTween.Sequence()
-                .Append(Camera.main.transform.DOLocalMoveZ(originCameraLocalPos.z * y, duration))
+                .Append(Camera.main.transform.DOLocalMoveZ(originCameraLocalPos.z * scale, duration))
                 .Append(Camera.main.transform.DOLocalMoveZ(originCameraLocalPos.z, txDuration));
 
             tweenFov = DOTween.Sequence()
                 .Append(Camera.main.DOFieldOfView(110, duration))
-                .Append(Camera.main.DOFieldOfView(60, txDuration));
+                .Append(Camera.main.DOFieldOfView(GameConfig.InitFov, txDuration));
         }
 
         /// <summary>
