@@ -15,9 +15,9 @@ namespace Config.Sheet {
 
             // fileName is a Resources path without extension, and its text must be a JSON array of
             // BeanType.
-            var jsonString = Resources.Load (fileName) as TextAsset;
+            var textAsset = Resources.Load (fileName) as TextAsset;
             try {
-                listBean = JsonMapper.ToObject<List<BeanType>> (jsonString.text);
+                listBean = JsonMapper.ToObject<List<BeanType>> (textAsset.text);
             } catch (Exception e) {
                 Debug.LogError (fileName + " format error");
                 Console.WriteLine (e);
