@@ -80,7 +80,7 @@ namespace Control
         /// <summary>
         /// Any change to road_config reapplies the road skin and resets the theme to blue.
         /// </summary>
-        private void Listener(string arg1, string arg2, string arg3, object[] arg4)
+        private void Listener(string key, string oldValue, string newValue, object[] messages)
         {
             currentGameMode.SetRoadSkin();
 			ColorThemeManager.Instance.SetTheme(ColorState.BLUE);
