@@ -289,18 +289,18 @@ namespace UnityEngine
                     list.Add(CopyValue(e, map, seen));
                 return list;
             }
-            object n;
+            object instance;
             try
             {
-                n = Activator.CreateInstance(t, true);
+                instance = Activator.CreateInstance(t, true);
             }
             catch (MissingMethodException)
             {
-                n = RuntimeHelpers.GetUninitializedObject(t);
+                instance = RuntimeHelpers.GetUninitializedObject(t);
             }
-            seen[v] = n;
-            CopyFields(v, n, t, map, seen);
-            return n;
+            seen[v] = instance;
+            CopyFields(v, instance, t, map, seen);
+            return instance;
         }
     }
 }
