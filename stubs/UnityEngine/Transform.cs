@@ -19,29 +19,29 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform p)
+        public void SetParent(Transform parent)
         {
-            SetParent(p, true);
+            SetParent(parent, true);
         }
 
-        public void SetParent(Transform p, bool worldPositionStays)
+        public void SetParent(Transform parent, bool worldPositionStays)
         {
-            if (ReferenceEquals(p, m_Parent))
+            if (ReferenceEquals(parent, m_Parent))
                 return;
             var position = this.position;
             var rotation = this.rotation;
             var scale = lossyScale;
             if (m_Parent != null)
                 m_Parent.m_Children.Remove(this);
-            m_Parent = p;
-            if (p != null)
-                p.m_Children.Add(this);
+            m_Parent = parent;
+            if (parent != null)
+                parent.m_Children.Add(this);
             if (worldPositionStays)
             {
                 this.position = position;
                 this.rotation = rotation;
-                var ps = p == null ? Vector3.one : p.lossyScale;
-                m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                var parentScale = parent == null ? Vector3.one : parent.lossyScale;
+                m_LocalScale = new Vector3(Div(scale.x, parentScale.x), Div(scale.y, parentScale.y), Div(scale.z, parentScale.z));
             }
             UnityPlayer.RefreshTree(gameObject);
         }
