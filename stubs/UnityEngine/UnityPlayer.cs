@@ -46,7 +46,7 @@ namespace UnityEngine
                 MarkPlaceholder(t.gameObject);
         }
 
-        /// <summary>Input.GetKeyDown/GetKeyUp/GetKey of the key are true during the next frame.</summary>
+        /// <summary>Input.GetKeyDown and GetKeyUp of the key are true during the next frame.</summary>
         public static void PressKey(KeyCode key)
         {
             Input.queued.Add(key);
