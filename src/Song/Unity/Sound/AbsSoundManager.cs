@@ -66,11 +66,11 @@ namespace Song.Unity.Sound
         {
             for (int i = 0; i < audioSources.Count; i++)
             {
-                AudioSource ads = audioSources[i];
-                if (ads.name.Equals(name))
+                AudioSource audioSource = audioSources[i];
+                if (audioSource.name.Equals(name))
                 {
                     
-                    return ads;
+                    return audioSource;
                 }
             }
             for (int i = 0; i < transform.childCount; i++)
@@ -170,16 +170,15 @@ namespace Song.Unity.Sound
         public virtual void StopSoundFade(string name)
         {
 
-            AudioSource ads = GetAudioSource(name);
+            AudioSource audioSource = GetAudioSource(name);
 
-            if (ads != null)
+            if (audioSource != null)
             {
-                if (!originVolume.ContainsKey(ads))
+                if (!originVolume.ContainsKey(audioSource))
                 {
-                    originVolume.Add(ads, ads.volume);
+                    originVolume.Add(audioSource, audioSource.volume);
                 }
-                var handler = ads.DOFade(0, 1);
-                tweenFade[ads] = handler;
+                tweenFade[audioSource] = audioSource.DOFade(0, 1);
             }
 
             
