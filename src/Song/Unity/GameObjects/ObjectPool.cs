@@ -48,7 +48,7 @@ namespace Song.Unity.GameObjects
                 }
                 else
                 {
-                    go = Instantiate(goPrefab) as GameObject;
+                    go = Instantiate(goPrefab);
                 }
                 // A failed load is logged and skipped, so the pool can end up holding fewer than
                 // count objects.
@@ -91,7 +91,7 @@ namespace Song.Unity.GameObjects
                 }
                 else
                 {
-                    go = Instantiate(goPrefab) as GameObject;
+                    go = Instantiate(goPrefab);
                 }
                 // A failed load is logged, as in FillPool, and counts no slot.
                 if (!go)
@@ -118,16 +118,16 @@ namespace Song.Unity.GameObjects
         private GameObject ResetGo(GameObject go)
         {
             go.SetActiveRecursively(true);
-            RecycleObj[] tmps = null;
-            cachedComps.TryGetValue(go, out tmps);
+            RecycleObj[] recycleObjs = null;
+            cachedComps.TryGetValue(go, out recycleObjs);
             // With no cached array, the children are scanned on every Obtain.
-            if (tmps == null)
+            if (recycleObjs == null)
             {
-                tmps = go.GetComponentsInChildren<RecycleObj>();
+                recycleObjs = go.GetComponentsInChildren<RecycleObj>();
             }
-            for (int i = 0; i < tmps.Length; i++)
+            for (int i = 0; i < recycleObjs.Length; i++)
             {
-                tmps[i].Reset();
+                recycleObjs[i].Reset();
             }
             go.transform.parent = null;
             return go;

@@ -203,7 +203,7 @@ namespace Song.Unity.GameObjects
             GameObject go = null;
             try
             {
-                go = Instantiate(prefab) as GameObject;
+                go = Instantiate(prefab);
             }
             catch(Exception ex)
             {
