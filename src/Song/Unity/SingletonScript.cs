@@ -38,7 +38,7 @@ namespace Song.Unity
                     }
                     _instance = script;
                 }
-                return _instance as TInstance;
+                return _instance;
             }
         }
         public virtual void Awake()
@@ -46,7 +46,7 @@ namespace Song.Unity
             //初始化静态instanc 避免在Awake中获取值为null
             if (null == _instance || _instance == this)
             {
-				_instance = (object)this as TInstance;
+				_instance = this as TInstance;
             }
             else
             {
