@@ -88,15 +88,15 @@ namespace brinenor.scene
         /// </summary>
         IEnumerator EnterC<T>(string sceneName, BaseLoadingHelper<T> loadingHelper) where T : SingletonScript<T> {
             DirtyClear();
-            float p0 = 0.2f;
-            float p1 = 0.2f;
-            float p3 = 1 - p0 - p1;
+            float transitShare = 0.2f;
+            float unloadShare = 0.2f;
+            float levelShare = 1 - transitShare - unloadShare;
             // The empty transit level is loaded first so the old level's objects are released
             // before unused assets are unloaded.
             var loadingOperation = Application.LoadLevelAsync(CfgSceneSwicher.Transit);
             while (!loadingOperation.isDone) {
                 // For example, transit half loaded gives 0.9 * 0.5 * 0.2 = 0.09.
-                progress = CfgSceneSwicher.LoadLevelFactor * loadingOperation.progress * p0;
+                progress = CfgSceneSwicher.LoadLevelFactor * loadingOperation.progress * transitShare;
                 yield return null;
             }
 
@@ -104,14 +104,14 @@ namespace brinenor.scene
             // count as unused.
             var unloadUnusedAssets = Resources.UnloadUnusedAssets();
             while (!unloadUnusedAssets.isDone) {
-                progress = CfgSceneSwicher.LoadLevelFactor * (p0 + unloadUnusedAssets.progress * p1);
+                progress = CfgSceneSwicher.LoadLevelFactor * (transitShare + unloadUnusedAssets.progress * unloadShare);
                 yield return null;
             }
 
             var loadLevelAsync = Application.LoadLevelAsync(sceneName);
             while (!loadLevelAsync.isDone) {
                 // For example, target level half loaded gives 0.9 * (0.4 + 0.3) = 0.63.
-                progress = CfgSceneSwicher.LoadLevelFactor * (p0 + p1 + loadLevelAsync.progress * p3);
+                progress = CfgSceneSwicher.LoadLevelFactor * (transitShare + unloadShare + loadLevelAsync.progress * levelShare);
                 yield return null;
             }
             // Preload starts only after the target level is fully active, so the helper can work
