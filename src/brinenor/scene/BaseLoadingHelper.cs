@@ -41,8 +41,8 @@ namespace brinenor.scene {
             processes.Add (process);
         }
 
-        public void AddProcess (IEnumerator callBack) {
-            processes.Add (new CoroutineProcess (callBack));
+        public void AddProcess (IEnumerator routine) {
+            processes.Add (new CoroutineProcess (routine));
         }
 
         protected void BeginProgress () {
@@ -99,17 +99,17 @@ namespace brinenor.scene {
             this.total = totWeight;
             this.loadedNum = 0;
             for (int i = 0; i < processes.Count; i++) {
-                IProcess adapter = processes[i];
-                IEnumerator del = adapter.Excec ();
-                if (null != del) {
-                    while (del.MoveNext ()) {
+                IProcess process = processes[i];
+                IEnumerator routine = process.Excec ();
+                if (null != routine) {
+                    while (routine.MoveNext ()) {
                         // Example: three processes of weight 1, with the second half done, gives
                         // (1 + 1*0.5)/3 = 0.5.
-                        progress = Mathf.Min (1f, (loadedNum * 1f + adapter.GetWeight () * adapter.GetProgress ()) / total);
-                        yield return del.Current;
+                        progress = Mathf.Min (1f, (loadedNum * 1f + process.GetWeight () * process.GetProgress ()) / total);
+                        yield return routine.Current;
                     }
                     // Full weight is credited only once the enumerator ends.
-                    IncreaseProgress (adapter.GetWeight ());
+                    IncreaseProgress (process.GetWeight ());
                 }
             }
             if (onFinished != null)
@@ -124,12 +124,12 @@ namespace brinenor.scene {
     }
 
     public class CoroutineProcess : IProcess {
-        private IEnumerator iEnumerator;
+        private IEnumerator routine;
 
         private bool isFinished;
 
-        public CoroutineProcess (IEnumerator iEnumerator) {
-            this.iEnumerator = iEnumerator;
+        public CoroutineProcess (IEnumerator routine) {
+            this.routine = routine;
         }
 
         /// <summary>
@@ -138,9 +138,9 @@ namespace brinenor.scene {
         /// </summary>
         public IEnumerator Excec () {
             isFinished = false;
-            if (iEnumerator != null) {
-                while (iEnumerator.MoveNext ()) {
-                    yield return iEnumerator.Current;
+            if (routine != null) {
+                while (routine.MoveNext ()) {
+                    yield return routine.Current;
                 }
             }
             isFinished = true;
