@@ -60,8 +60,7 @@ namespace brinenor.ui
 
         public T Show<T>(params object[] parms) where T : AbsPage, new()
         {
-            T t = ForceShow<T>(false, parms);
-            return t;
+            return ForceShow<T>(false, parms);
         }
 
         /// <summary>
@@ -126,30 +125,29 @@ namespace brinenor.ui
         /// </summary>
         public T GetPage<T>() where T : AbsPage, new()
         {
-            AbsPage absPage;
-            Type type = typeof(T);
-            string name = type.ToString();
+            AbsPage page;
+            string name = typeof(T).ToString();
 
-            cacheGlobalPages.TryGetValue(name, out absPage);
-            if (absPage == null)
+            cacheGlobalPages.TryGetValue(name, out page);
+            if (page == null)
             {
-                cacheLocalPages.TryGetValue(name, out absPage);
+                cacheLocalPages.TryGetValue(name, out page);
             } 
 
-            if (absPage == null)
+            if (page == null)
             {
-                absPage = new T();
+                page = new T();
             }
-            if (absPage.life == UILife.GLOBAL)
+            if (page.life == UILife.GLOBAL)
             {
-                cacheGlobalPages[name] = absPage;
+                cacheGlobalPages[name] = page;
             }
             else
             {
-                cacheLocalPages[name] = absPage;
+                cacheLocalPages[name] = page;
             }
 
-            return absPage as T;
+            return page as T;
         }
 
         void Close<T>() where T : AbsPage, new()
