@@ -163,7 +163,7 @@ namespace brinenor.ui
             }
         }
 
-        public virtual void OnClick(GameObject obj)
+        public virtual void OnClick(GameObject go)
         {
         }
 
