@@ -660,8 +660,8 @@ public class PageSkin : FullScreenUIForm
             }
             else if (unlockType == "endless_best_score")
             {
-                var release = DBHelper.EndlessBHelper.GetCarRoad(id);
-                SetCondition("endless_b_level", release.level + 1,release.UnlockContext);
+                var reward = DBHelper.EndlessBHelper.GetCarRoad(id);
+                SetCondition("endless_b_level", reward.level + 1,reward.UnlockContext);
             }
             else
             {
@@ -743,10 +743,10 @@ public class PageSkin : FullScreenUIForm
             int count = 100;
             for (int i = 0; i < count; i++)
             {
-                Transform temp = table.transform.Find(string.Format("{0:D2}", i));
-                if (temp == null) 
+                Transform slot = table.transform.Find(string.Format("{0:D2}", i));
+                if (slot == null) 
                     break;
-                listSkin.Add(new SkinItem(i, temp, UnChooseAll, skinInfoManager, typeButtonSwitch));
+                listSkin.Add(new SkinItem(i, slot, UnChooseAll, skinInfoManager, typeButtonSwitch));
             }
             // Seven dots, one per category. This caps a tab at seven categories.
             for (int i = 0; i <= 6; i++)
@@ -968,10 +968,10 @@ public class PageSkin : FullScreenUIForm
             int selectIdx = 0;
             for (int j = 0; j < list.Count; j++)
             {
-                object temp = list[j];
-                if (temp is CarConfig)
+                object item = list[j];
+                if (item is CarConfig)
                 {
-                    CarConfig config = temp as CarConfig;
+                    CarConfig config = item as CarConfig;
                     if (config.id == Singleton<GameContext>.Instance.car_config)
                     {
                         selectIdx = j;
@@ -980,7 +980,7 @@ public class PageSkin : FullScreenUIForm
                 }
                 else
                 {
-                    RoadTailConfig config = temp as RoadTailConfig;
+                    RoadTailConfig config = item as RoadTailConfig;
                     if (config.roadID == Singleton<GameContext>.Instance.road_config
                         && config.tailID == Singleton<GameContext>.Instance.tail_config)
                     {
