@@ -99,12 +99,12 @@ public class DlgSetting : PopUpUIForm
     }
 
     /// <summary>
-    /// arg3 is the new value; 0 shows the left-key icon and hides the "can" button, any other value
+    /// A new value of 0 shows the left-key icon and hides the "can" button, any other value
     /// shows the opposite.
     /// </summary>
-    void BarrierObjectListener(string arg1, int arg2, int arg3, params object[] arg4)
+    void BarrierObjectListener(string key, int oldValue, int newValue, params object[] messages)
     {
-        bool isLeftKey = arg3 == 0;
+        bool isLeftKey = newValue == 0;
         iconCanKey.SetActive(isLeftKey);
         iconKeyCan.SetActive(!isLeftKey);
         btnCan.SetActive(!isLeftKey);
