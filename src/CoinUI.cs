@@ -29,7 +29,7 @@ public class CoinUI : MonoBehaviour
     /// <summary>
     /// True while the shown count still lags the gold count; Update clears it once the two match.
     /// </summary>
-    private bool flag;
+    private bool isCounting;
 
 
     #region 公有UI变量
@@ -79,9 +79,9 @@ public class CoinUI : MonoBehaviour
         coinList = new List<GameObject>();
         for (int i = 0; i < PooSize; i++)
         {
-            var g = Instantiate(coinPic) as GameObject;
-            coinList.Add(g);
-            g.transform.parent = transform;
+            var clone = Instantiate(coinPic);
+            coinList.Add(clone);
+            clone.transform.parent = transform;
         }
         // The template joins the pool, so it is hidden and moved along with the clones.
         coinList.Add(coinPic);
@@ -94,7 +94,7 @@ public class CoinUI : MonoBehaviour
 
     void UpdateCoin()
     {
-        flag = true;
+        isCounting = true;
         // This assigns the class field; Update works out its own local offset each frame.
         offset = Singleton<GameContext>.Instance.gold_count-coin;
     }
@@ -106,7 +106,7 @@ public class CoinUI : MonoBehaviour
             ShowCoin(Vector3.zero);
         }
 
-        if (flag)
+        if (isCounting)
         {
             int offset = Singleton<GameContext>.Instance.gold_count - coin;
             // The count climbs only while the gap is above 20. Once the gap is 20 or less, or the
@@ -121,7 +121,7 @@ public class CoinUI : MonoBehaviour
             else
             {
                 coin = Singleton<GameContext>.Instance.gold_count;
-                flag = false;
+                isCounting = false;
             }
 
             CoinCount.text = coin + string.Empty;
@@ -146,16 +146,16 @@ public class CoinUI : MonoBehaviour
         }
         // Stopping a running burst before starting another keeps two coroutines from moving the
         // same pooled coins.
-        if (Fuck!=null)
+        if (flyCoroutine!=null)
         {
-            StopCoroutine(Fuck);
+            StopCoroutine(flyCoroutine);
         }
         
-        Fuck = StartCoroutine(Fly(center));
+        flyCoroutine = StartCoroutine(Fly(center));
     }
 
 
-    Coroutine Fuck;
+    Coroutine flyCoroutine;
     
     /// <summary>
     /// Phase one spreads the coins out from the center along yCurv over StartTime. After a WaitTime
@@ -169,12 +169,12 @@ public class CoinUI : MonoBehaviour
         {
             // Vector3.left is multiplied by a random number in [-1, 1], so the spread goes both
             // ways. Every coin ends up within Dis of center on x and on y.
-            Vector3 v = (center + Vector3.left * UnityEngine.Random.Range(-1f, 1f) * (Dis) +
+            Vector3 spreadPos = (center + Vector3.left * UnityEngine.Random.Range(-1f, 1f) * (Dis) +
                 Vector3.up * UnityEngine.Random.Range(-1f, 1f)*(Dis));
             o.transform.localPosition = center;
             o.transform.localScale = Vector3.one * UnityEngine.Random.Range(.5f, .75f);
 
-            startPosDict.Add(o, v);
+            startPosDict.Add(o, spreadPos);
         }
         var timer = 0f;
         while(timer<StartTime)
@@ -243,18 +243,18 @@ public class CoinUI : MonoBehaviour
             {
                 if (o.activeInHierarchy)
                 {
-                    float pp = xCurv.Evaluate(progress - delayDict[o]);
+                    float curveProgress = xCurv.Evaluate(progress - delayDict[o]);
                     // A coin is counted as arrived once xCurv reaches 1, so a curve that ends on 1
                     // lets count reach 0 and ends this loop.
-                    if (pp >= 1)
+                    if (curveProgress >= 1)
                     {
-                        pp = 1;
+                        curveProgress = 1;
                         count--;
                         o.SetActive(false);
                     }
                     // The inactive check above keeps an arrived coin from being counted a second
                     // time on later frames.
-                    o.transform.localPosition = (targetPos - startPosDict[o]) * pp + startPosDict[o];
+                    o.transform.localPosition = (targetPos - startPosDict[o]) * curveProgress + startPosDict[o];
                 }
             }
             yield return null;
