@@ -63,7 +63,7 @@ namespace UI.UIForms
         public override void UpdateUI()
         {
             base.UpdateUI();
-            int coinCount = (int)GameContext.Instance.gold_count;
+            int coinCount = GameContext.Instance.gold_count;
             // While the count-up runs, Update owns the label, so it is not overwritten here.
             if (!showAnimation)
             {
@@ -81,15 +81,15 @@ namespace UI.UIForms
         public void FlyCoins(Transform fromTrans)
         {
             Show();
-            Vector3 endPosition = Vector3.zero;
+            Vector3 startPosition = Vector3.zero;
             if(fromTrans != null)
             {
-                // Despite the name, this is where the coins start; they fly to the coin icon.
-                endPosition = transform.InverseTransformPoint(fromTrans.position);
+                // The coins start here; they fly to the coin icon.
+                startPosition = transform.InverseTransformPoint(fromTrans.position);
             }
             for (int i = 0; i < flyCoins.Count; i++)
             {
-                flyCoins[i].Play(endPosition, iconCoin.localPosition, this.duration);
+                flyCoins[i].Play(startPosition, iconCoin.localPosition, this.duration);
             }
         }
 
@@ -176,10 +176,10 @@ namespace UI.UIForms
                 });
             }
 
-            public void SetActive(bool b)
+            public void SetActive(bool active)
             {
-                GameObjectHelper.SetActive(go, b);
-                if(!b)
+                GameObjectHelper.SetActive(go, active);
+                if(!active)
                 {
                     KillSeq();
                 }
