@@ -70,18 +70,18 @@ namespace UI.UIForms
             // 8, and the third one always holds the car reward.
             for (int i = 0; i < 7; i++)
             {
-                GameObject full = Instantiate(prefabFull) as GameObject;
-                GameObject min = Instantiate(prefabMin) as GameObject;
+                GameObject full = Instantiate(prefabFull);
+                GameObject min = Instantiate(prefabMin);
                 full.transform.parent = table.transform;
                 min.transform.parent = table.transform;
-                UIStretch stretch = full.GetComponent<UIStretch>();
+                UIStretch stretchFull = full.GetComponent<UIStretch>();
                 // Both rows stretch against the dialog frame so their collider heights line up
                 // with the offsets used when scrolling.
-                stretch.container = goFrame;
-                stretch.Resize();
-                UIStretch stretch2 = min.GetComponent<UIStretch>();
-                stretch2.container = goFrame;
-                stretch2.Resize();
+                stretchFull.container = goFrame;
+                stretchFull.Resize();
+                UIStretch stretchMin = min.GetComponent<UIStretch>();
+                stretchMin.container = goFrame;
+                stretchMin.Resize();
                 // Names start with 0 for full rows and 1 for collapsed rows. ItemMin renames its
                 // own row to "0_i" when completed and "1_i" otherwise.
                 full.name = string.Format("{0}_{1}", 0, i);
@@ -116,14 +116,14 @@ namespace UI.UIForms
             List<DailyTask> tasks = SingletonScript<GameModel>.Instance.model.SelectAll<DailyTask>();
             for (int i = 0; i < tasks.Count; i++)
             {
-                DailyTask t = tasks[i];
+                DailyTask task = tasks[i];
                 // A task only advances when it is unclaimed, unlocked, of the matching type and
                 // still below target, so NowValue never goes past Target here.
-                if (!t.IsClaim && t.IsAvailable 
-                    && t.Task.Equals(taskType) && t.NowValue < t.Target)
+                if (!task.IsClaim && task.IsAvailable 
+                    && task.Task.Equals(taskType) && task.NowValue < task.Target)
                 {
-                    t.NowValue++;
-                    SingletonScript<GameModel>.Instance.model.Update(t);
+                    task.NowValue++;
+                    SingletonScript<GameModel>.Instance.model.Update(task);
                 }
             }
         }
@@ -314,10 +314,10 @@ namespace UI.UIForms
             List<DailyTask> tasks = SingletonScript<GameModel>.Instance.model.SelectAll<DailyTask>();
             for (int i = 0; i < tasks.Count; i++)
             {
-                DailyTask t = tasks[i];
-                if (Release.IsTaskClaimable(t))
+                DailyTask task = tasks[i];
+                if (Release.IsTaskClaimable(task))
                 {
-                    PageMain_B.showedTaskId.Add(t.id);
+                    PageMain_B.showedTaskId.Add(task.id);
                 }
             }
         }
@@ -391,8 +391,8 @@ namespace UI.UIForms
                 completed = gp.FindChildRecursive("icon_completed").gameObject;
 
                 controll = gp.GetComponentInChildren<Game.UIControll>();
-                var tmp = gp.FindChildRecursive("btn");
-                btnClaim = GameObjectHelper.AddButtonScript(tmp.gameObject, BtnClaimGold, GameObjectHelper.BtnType.Normal, true, true, true);
+                var btn = gp.FindChildRecursive("btn");
+                btnClaim = GameObjectHelper.AddButtonScript(btn.gameObject, BtnClaimGold, GameObjectHelper.BtnType.Normal, true, true, true);
                 btnScale = btnClaim.gameObject.GetComponent<UIButtonScale>();
                 bc = btnClaim.gameObject.GetComponent<BoxCollider>();
                 lbDesc = gp.FindComponent<UILabel>("lb_desc");
