@@ -186,7 +186,7 @@ namespace UI.UIForms {
             if (SingletonScript<RewardManager>.Instance.HasRewards()) {
                 // Peeked, not taken; the queue only shrinks if ShowRewardNoSideEffect removes the
                 // reward, otherwise this would loop on the same reward.
-                var r = SingletonScript<RewardManager>.Instance.PeekNextReward();
+                var reward = SingletonScript<RewardManager>.Instance.PeekNextReward();
                 seqSingleReward = DOTween.Sequence().AppendCallback(() => {
                     this.iconShowPresent.transform.localScale = UnityEngine.Vector3.one;
                     this.iconShowPresent.gameObject.SetActive(true);
@@ -203,15 +203,15 @@ namespace UI.UIForms {
                 });
                 // Coin rewards also stretch the gold panel from 2x2 to 2x1 and show their own
                 // count in the shared gold label.
-                if (r is GoldConfig) {
+                if (reward is GoldConfig) {
                     seqSingleReward.AppendCallback(() => {
                         this.stretchGold.gameObject.SetActive(true);
                         this.stretchGold.Resize(2, 2);
-                        lbGoldNum.text = ((GoldConfig)r).RewardCount.ToString();
+                        lbGoldNum.text = ((GoldConfig)reward).RewardCount.ToString();
                     }).Append(stretchGold.DoStretch(2, 1, 0.1f)).AppendInterval(0.2f);
                 }
                 seqSingleReward.AppendCallback(() => {
-                            if (r is GoldConfig) {
+                            if (reward is GoldConfig) {
                                 this.stretchGold.gameObject.SetActive(true);
                             } else {
                                 this.stretchGold.gameObject.SetActive(false);
