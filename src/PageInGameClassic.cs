@@ -61,13 +61,13 @@ public class PageInGameClassic : FullScreenUIForm {
             if (messages.Length > 0) {
                 // messages[0] is cast without a check; anything other than a ClassicLevel throws
                 // here.
-                var a = ((ClassicLevel)messages[0]).tip.Replace("\n", string.Empty);
+                var tip = ((ClassicLevel)messages[0]).tip.Replace("\n", string.Empty);
                 if (!DoodlePlatform.isTestA())
                 {
                     // Text swap that depends on the platform test group.
-                    a = a.Replace("keys", "candies");
+                    tip = tip.Replace("keys", "candies");
                 }
-                this.lbTarget.text = a;
+                this.lbTarget.text = tip;
             }
             this.goScore.SetActive(false);
             btnStartBg.SetActive(true);
