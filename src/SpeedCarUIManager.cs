@@ -16,11 +16,11 @@ public class SpeedCarUIManager : UIManager
 
     public override void Init()
     {
-        var uiConfig = typeof(UIConfig);
-        var uiForm = new UIConfig();
-        foreach (FieldInfo info in uiConfig.GetFields())
+        var configType = typeof(UIConfig);
+        var config = new UIConfig();
+        foreach (FieldInfo info in configType.GetFields())
         {
-            var key = info.GetValue(uiForm) as string;
+            var key = info.GetValue(config) as string;
             // Dictionary.Add throws if two UIConfig fields share a value or Init runs twice.
             DicFormPaths.Add(key, Path(key));
         }
@@ -31,11 +31,11 @@ public class SpeedCarUIManager : UIManager
 
     public override void PreLoadUI()
     {
-        var uiConfig = typeof (UIConfig);
-        var uiForm = new UIConfig();
-        foreach (FieldInfo info in uiConfig.GetFields())
+        var configType = typeof (UIConfig);
+        var config = new UIConfig();
+        foreach (FieldInfo info in configType.GetFields())
         {
-            var key = info.GetValue(uiForm) as string;
+            var key = info.GetValue(config) as string;
             LoadUIForm(key);
         }
     }
