@@ -276,10 +276,10 @@ public class PageMain_B : FullScreenUIForm
         {
             return false;
         }
-        var list = new int[] { 5, 25, 100, 200, 500 };
-        for (int i = 0; i < list.Length; i++)
+        var milestones = new int[] { 5, 25, 100, 200, 500 };
+        for (int i = 0; i < milestones.Length; i++)
         {
-            if (GameContext.Instance.login_count == list[i])
+            if (GameContext.Instance.login_count == milestones[i])
             {
                 return true;
             }
@@ -289,9 +289,9 @@ public class PageMain_B : FullScreenUIForm
 
         // Counts milestones already passed; e.g. login_count 30 gives reach 2.
         int reach = 0;
-        for (int i = 0; i < list.Length; i++)
+        for (int i = 0; i < milestones.Length; i++)
         {
-            if (GameContext.Instance.login_count >= list[i])
+            if (GameContext.Instance.login_count >= milestones[i])
             {
                 reach ++;
             }
