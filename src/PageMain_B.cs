@@ -106,8 +106,7 @@ public class PageMain_B : FullScreenUIForm
                     }
                     else
                     {
-                        var gameMode = GameManager.Instance.currentGameMode;
-                        gameMode.ShowInGameUI();
+                        GameManager.Instance.currentGameMode.ShowInGameUI();
                         GameManager.Instance.StartGame();
                     }
                     break;
