@@ -72,8 +72,7 @@ namespace jalriNor.Unity.GameObjects
       var child = transform.Find(path);
       if(child != null)
       {
-        var c = NGUITools.AddMissingComponent<T>(child.gameObject);
-        return c;
+        return NGUITools.AddMissingComponent<T>(child.gameObject);
       }
       return null;
     }
@@ -97,16 +96,16 @@ namespace jalriNor.Unity.GameObjects
     public static T GetComponentOrNew<T>(this GameObject gameObject) where T : UnityEngine.Component
     {
       T component = gameObject.GetComponent<T>();
-      if (((UnityEngine.Object) component == (UnityEngine.Object) null))
+      if (component == null)
         component = gameObject.AddComponent<T>();
       return component;
     }
     
-    public static T GetComponentOrNew<T>(this Transform gameObject) where T : UnityEngine.Component
+    public static T GetComponentOrNew<T>(this Transform transform) where T : UnityEngine.Component
     {
-      T component = gameObject.GetComponent<T>();
-      if (((UnityEngine.Object) component == (UnityEngine.Object) null))
-        component = gameObject.gameObject.AddComponent<T>();
+      T component = transform.GetComponent<T>();
+      if (component == null)
+        component = transform.gameObject.AddComponent<T>();
       return component;
     }
     
@@ -156,7 +155,7 @@ namespace jalriNor.Unity.GameObjects
     public static GameObject GetGameObject(string name, System.Collections.Generic.List<GameObject> list)
     {
       
-      GameObject temp = null;
+      GameObject found = null;
       foreach (var item in list)
       {
         try
@@ -165,8 +164,8 @@ namespace jalriNor.Unity.GameObjects
             continue;
           if (item.name.Equals(name))
           {
-            temp = item;
-            return temp;
+            found = item;
+            return found;
           }
         }
         catch (Exception e)
@@ -174,13 +173,13 @@ namespace jalriNor.Unity.GameObjects
           Logger.E(e);
         }
       }
-      if (temp == null)
+      if (found == null)
       {
-        temp = GameObject.Find(name);
-        list.Add(temp);
+        found = GameObject.Find(name);
+        list.Add(found);
       }
 
-      return temp;
+      return found;
     }
 
     public static string GetFullPath(this UnityEngine.GameObject go)
