@@ -42,9 +42,9 @@ public static class GameObjectHelper
 		return Mathf.Sqrt(t.position.x * t.position.x + t.position.z * t.position.z);
 	}
 
-	static public void print(string obj)
+	static public void print(string message)
 	{
-		Logger.D(obj);
+		Logger.D(message);
 	}
 	
 	public enum BtnType
@@ -249,9 +249,9 @@ public static class GameObjectHelper
 		foreach (var obj in GameObject.FindSceneObjectsOfType(type)) {
 			
 			if( obj is Component )
-				((Component)(object)obj).SendMessage(method);
+				((Component)obj).SendMessage(method);
 			else if (obj is GameObject)
-				((GameObject)(object)obj).SendMessage(method);
+				((GameObject)obj).SendMessage(method);
 		}
 	}
 	
@@ -310,8 +310,7 @@ public static class GameObjectHelper
 		{
 			trans.SetActive(true);
 			NGUITools.SetActive(trans.gameObject, true);
-			UIButton btn = trans.gameObject.AddButtonScript(callback, type, clearColor);
-			return btn;
+			return trans.gameObject.AddButtonScript(callback, type, clearColor);
 		}
 		return null;
 	}
