@@ -6,31 +6,31 @@ using UnityEngine;
 public class ParticleHelper {
 
 
-	public static void SetParticleEmit (ParticleEmitter[] emmiters, bool emitter)
+	public static void SetParticleEmit (ParticleEmitter[] emmiters, bool emit)
 	{
 		foreach (var emmiter in emmiters) {
-			emmiter.emit = emitter;
+			emmiter.emit = emit;
 		}
 	}
 	
-	private static void SetParticleEmit (GameObject obj, bool flag)
+	private static void SetParticleEmit (GameObject obj, bool emit)
 	{
 		var emmiters = obj.GetComponentsInChildren<ParticleEmitter> ();
 		
-		SetParticleEmit (emmiters, flag);
+		SetParticleEmit (emmiters, emit);
 	}
 	
 	/// <summary>
 	/// Activates the whole hierarchy even when turning particles off, so both the newer and older
 	/// particle components can be reached.
 	/// </summary>
-	public static void TurnParticles (GameObject obj, bool flag)
+	public static void TurnParticles (GameObject obj, bool on)
 	{
 		obj.SetActiveRecursively (true);
 		
 		var particles = obj.GetComponentsInChildren<ParticleSystem> ();
 		for (int i = 0; i < particles.Length; i++) {
-			if (flag) {
+			if (on) {
 				particles [i].enableEmission = true;
 				particles [i].Play ();
 			} else {
@@ -39,7 +39,7 @@ public class ParticleHelper {
 			}
 		}
 		
-		SetParticleEmit (obj, flag);
+		SetParticleEmit (obj, on);
 	}
 
   /// <summary>
