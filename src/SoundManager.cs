@@ -167,10 +167,10 @@ public class SoundManager : AbsSoundManager<SoundManager>
         return string.Format("{0}{1}", color, idx + 1);
     }
 
-    public void SetBgm(bool flag)
+    public void SetBgm(bool play)
     {
-        // Plays only when both the music setting and flag are true; otherwise BGM_MAIN is stopped.
-        if (GameContext.Instance.setting_music && flag != false)
+        // Plays only when both the music setting and play are true; otherwise BGM_MAIN is stopped.
+        if (GameContext.Instance.setting_music && play != false)
         {
             PlayMusic(SoundURL.BGM_MAIN);
         }
