@@ -37,11 +37,11 @@ namespace jalriNor.Cs
 
             // Lists fields, public and private, of the runtime type, not properties. Output looks
             // like "[Foo\n    a:1\n]".
-            var properties = GetFields<T>(t);
-            for (int i = 0; i < properties.Length; i++)
+            var fields = GetFields<T>(t);
+            for (int i = 0; i < fields.Length; i++)
             {
-                string head = "    " + properties[i].Name + ":{0}\n";
-                rtn += string.Format(head, properties[i].GetValue(t));
+                string head = "    " + fields[i].Name + ":{0}\n";
+                rtn += string.Format(head, fields[i].GetValue(t));
             }
 
             rtn += "]";
@@ -62,8 +62,8 @@ namespace jalriNor.Cs
             if (t == null || string.IsNullOrEmpty(fieldName))
                 return null;
 
-            var properties = GetFields<T>(t);
-            foreach (var item in properties)
+            var fields = GetFields<T>(t);
+            foreach (var item in fields)
             {
                 // The name match is exact and case-sensitive.
                 if (item.Name.Equals(fieldName))
@@ -86,8 +86,7 @@ namespace jalriNor.Cs
         {
             // Uses the runtime type. Private fields declared on base classes are not returned by
             // GetFields.
-            FieldInfo[] propertyInfos = t.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
-            return propertyInfos;
+            return t.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
         }
 
         /// <summary>
@@ -105,8 +104,7 @@ namespace jalriNor.Cs
 
         public static PropertyInfo[] GetProperties<T>(T t)
         {
-            PropertyInfo[] propertyInfos = t.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
-            return propertyInfos;
+            return t.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
         }
 
         public static PropertyInfo[] GetProperties<T>()
