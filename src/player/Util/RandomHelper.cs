@@ -21,11 +21,11 @@ namespace player.Util{
       }
 
       int r = Random.Range(0, sumWeight);
-      int temp = 0;
+      int accWeight = 0;
       for (int i = 0; i < weights.Length; ++i)
       {
-        temp += weights[i];
-        if (temp > r)
+        accWeight += weights[i];
+        if (accWeight > r)
         {
           return i;
         }

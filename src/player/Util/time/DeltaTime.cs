@@ -15,9 +15,9 @@ namespace player.Util.time
         /// </summary>
         public DeltaTime Obtain()
         {
-            var tmp = new DeltaTime();
-            list.Add(tmp);
-            return tmp;
+            var deltaTime = new DeltaTime();
+            list.Add(deltaTime);
+            return deltaTime;
         }
 
         private void Update()
