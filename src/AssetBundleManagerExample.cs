@@ -44,7 +44,7 @@ class AssetBundleManagerExample : MonoBehaviour {
 
         bundle = AssetBundleDownloader.getAssetBundle(url,version);
 
-        var u = bundle.mainAsset;
+        var mainAsset = bundle.mainAsset;
 
         // Each Load returns a prefab from the bundle, and Instantiate places a copy in the scene.
         var prefab = bundle.Load("Building_DrugStore_x");

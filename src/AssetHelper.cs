@@ -11,20 +11,20 @@ public class AssetHelper
 	public static string StreamingAssetsPath{
 		get{
 
-            string tempPath = string.Empty;
+            string path = string.Empty;
             switch (Application.platform)
             {
                 case RuntimePlatform.Android:
-                    tempPath = "jar:file://" + Application.dataPath + "!/assets/";
+                    path = "jar:file://" + Application.dataPath + "!/assets/";
                     break;
                 case RuntimePlatform.IPhonePlayer:
-                    tempPath = "file://" + Application.dataPath + "/Raw/";
+                    path = "file://" + Application.dataPath + "/Raw/";
 				break;
                 default:
-				tempPath = "file://" + Application.dataPath + "/StreamingAssets/";
+				path = "file://" + Application.dataPath + "/StreamingAssets/";
 				break;
 			}
-			return tempPath;
+			return path;
 		}
 
 	}

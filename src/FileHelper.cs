@@ -18,8 +18,7 @@ public class FileHelper
 
   public static string ReadFile(string file_path, string file_name)
   {
-    string srt_info = File.ReadAllText(file_path + "/" + file_name);
-    return srt_info;
+    return File.ReadAllText(file_path + "/" + file_name);
   }
   
   public static FileInfo[] AllFileInfo(string directoryPath)
