@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using jalriNor.Cs;
 using UnityEngine;
+using UnityEngine.Serialization;
 
 /// <summary>
 /// Heads-up coin counter. It rolls the shown number up towards the gold count in GameContext and
@@ -44,8 +45,10 @@ public class CoinUI : MonoBehaviour
     public float FlyTime = 2f;
     public float StartTime = 1f;
     public float WaitTime = 0.25f;
-    public Transform kdfjksdlfjl;
-    public Transform brarono;
+    [FormerlySerializedAs("kdfjksdlfjl")]
+    public Transform flyTarget;
+    [FormerlySerializedAs("brarono")]
+    public Transform coinIcon;
 
     #endregion
     
@@ -209,7 +212,7 @@ public class CoinUI : MonoBehaviour
 
         // The target position is read once, so moving that transform during the flight does not
         // steer coins already in the air.
-        Vector3 targetPos = kdfjksdlfjl.localPosition;
+        Vector3 targetPos = flyTarget.localPosition;
 
         var count = coinList.Count;
 
@@ -225,8 +228,8 @@ public class CoinUI : MonoBehaviour
                 dou = true;
                 // Stopping the named tween first lets a new burst restart the punch cleanly, so
                 // two scale tweens do not fight.
-                iTween.StopByName( brarono.gameObject,"AAA");
-                brarono.localScale = Vector3.one * 1.35f;
+                iTween.StopByName( coinIcon.gameObject,"AAA");
+                coinIcon.localScale = Vector3.one * 1.35f;
                 Hashtable args = new Hashtable();
                 args.Add("name", "AAA");
                 args.Add("x", 1f);
@@ -235,7 +238,7 @@ public class CoinUI : MonoBehaviour
                 args.Add("time", 1f);
                 args.Add("easetype", iTween.EaseType.easeOutElastic);
 
-                iTween.ScaleTo(brarono.gameObject, args);
+                iTween.ScaleTo(coinIcon.gameObject, args);
             }
 
             var progress = timer / FlyTime;

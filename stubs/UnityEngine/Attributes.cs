@@ -47,3 +47,15 @@ namespace UnityEngine
         public ContextMenu(string itemName) { menuItem = itemName; }
     }
 }
+
+namespace UnityEngine.Serialization
+{
+    /// <summary>The name a serialized field had before, so layouts saved under it still load.</summary>
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAs : Attribute
+    {
+        public readonly string oldName;
+
+        public FormerlySerializedAs(string oldName) { this.oldName = oldName; }
+    }
+}
