@@ -554,9 +554,9 @@ public class LevelSection : SimpleSplineUser
             Vector3 colorScale = SingletonComponent<ThemeColorConfig>.Instance.GetBuildingColorScale(SingletonScript<GameManager>.Instance.Car.apperance.ColorState);
 
             Renderer render = dObj.GetComponentInChildren<Renderer>();
-            (render.GetMaterial() as Material).SetFloat("_FirstScale", colorScale.x);
-            (render.GetMaterial() as Material).SetFloat("_SecondScale", colorScale.y);
-            (render.GetMaterial() as Material).SetFloat("_ThirdScale", colorScale.z);
+            render.GetMaterial().SetFloat("_FirstScale", colorScale.x);
+            render.GetMaterial().SetFloat("_SecondScale", colorScale.y);
+            render.GetMaterial().SetFloat("_ThirdScale", colorScale.z);
 
             if (objChild)
             {
@@ -749,7 +749,7 @@ public class LevelSection : SimpleSplineUser
                     {
                         //左道不在最左边
                         item.barrierBallLeft = CreateBarrierOnRoad(Utils.GetBarrierName(item.leftState), item.z, LEFT_OFFSET);
-                        LoadArrow(item.leftState, item, (float)LEFT_OFFSET);
+                        LoadArrow(item.leftState, item, LEFT_OFFSET);
                     }
                     else
                     {
@@ -776,7 +776,7 @@ public class LevelSection : SimpleSplineUser
                     if (laneType == LaneType.L3)
                     {
                         item.barrierBallRight = CreateBarrierOnRoad(Utils.GetBarrierName(item.rightState), item.z, RIGHT_OFFSET);
-                        LoadArrow(item.rightState, item, (float)RIGHT_OFFSET);
+                        LoadArrow(item.rightState, item, RIGHT_OFFSET);
                     }
                     else
                     {
@@ -1220,9 +1220,9 @@ public class LevelSection : SimpleSplineUser
             Renderer[] renderres = loadedItem.go.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < renderres.Length; ++i)
             {
-                 (renderres[i].GetMaterial() as Material).SetFloat("_FirstScale", buildingScale.x);
-                (renderres[i].GetMaterial() as Material).SetFloat("_SecondScale", buildingScale.y);
-                (renderres[i].GetMaterial() as Material).SetFloat("_ThirdScale", buildingScale.z);
+                 renderres[i].GetMaterial().SetFloat("_FirstScale", buildingScale.x);
+                renderres[i].GetMaterial().SetFloat("_SecondScale", buildingScale.y);
+                renderres[i].GetMaterial().SetFloat("_ThirdScale", buildingScale.z);
             }
         }
     }
