@@ -893,8 +893,7 @@ public class LevelSection : SimpleSplineUser
         GameObject barrier = SingletonScript<ObjectPoolMgr>.Instance.GetObj(Utils.GetBarrierName(color));
         barrier.transform.parent = this.transform;
 
-        Vector3 vec = new Vector3(0, GameConfig.BARRIER_HEIGHT, 0) + offset;
-        barrier.transform.localPosition = vec;
+        barrier.transform.localPosition = new Vector3(0, GameConfig.BARRIER_HEIGHT, 0) + offset;
         barrier.transform.forward = dir;
 
         return barrier;
@@ -904,7 +903,7 @@ public class LevelSection : SimpleSplineUser
     {
         GameObject barrier = SingletonScript<ObjectPoolMgr>.Instance.GetObj(resID);
         barrier.SetActiveRecursively(true);
-        SpecialMiss so = barrier.GetComponentInChildren<SpecialMiss>();
+        SpecialMiss miss = barrier.GetComponentInChildren<SpecialMiss>();
         PlaceBarrier(barrier, distance, offsetX);
         return barrier;
     }
@@ -1066,27 +1065,27 @@ public class LevelSection : SimpleSplineUser
                 pArray[5] = item.p5;
 
                 item.blocks.Clear();
-                int SN = -1;
+                int pairIndex = -1;
                 // Scans the adjacent pairs (p, p+1) for p in 0..4 and keeps the first pair where
                 // both flags are set. That pair index picks the block layout from BlockManager.
-                // Example: p2 and p3 set gives SN = 2.
+                // Example: p2 and p3 set gives pairIndex = 2.
                 for (int p = 0; p <= 4; ++p)
                 {
                     bool lp = pArray[p];
                     bool rp = pArray[p + 1];
                     if (lp && rp)
                     {
-                        SN = p;
+                        pairIndex = p;
                         break;
                     }
                 }
-                // When no adjacent pair is set, SN stays -1 and is still passed to
+                // When no adjacent pair is set, pairIndex stays -1 and is still passed to
                 // BlockManager.Get after the error is logged.
-                if (SN == -1)
+                if (pairIndex == -1)
                 {
                     Debug.LogError("检查LevelSection，障碍物设置错误！");
                 }
-                DecorMap decorMap = SingletonComponent<BlockManager>.Instance.Get(SN);
+                DecorMap decorMap = SingletonComponent<BlockManager>.Instance.Get(pairIndex);
                 for (int i = 0; i < decorMap.list.Count; ++i)
                 {
                     DecorInfo di = decorMap.list[i];
