@@ -47,18 +47,16 @@ public class RewardManager : SingletonScript<RewardManager>
     {
         // Returns the head without removing it, or null when the queue is empty.
         if (unlockSkins.Count == 0) return null;
-        object content = unlockSkins.First.Value;
-
-        return content;
+        return unlockSkins.First.Value;
     }
 
     public void TestAddReward()
     {
-        List<RoadTailConfig> tes = SingletonScript<GameModel>.Instance.model.SelectAll<RoadTailConfig>();
-        Enqueue(tes[0]);
+        List<RoadTailConfig> roadTails = SingletonScript<GameModel>.Instance.model.SelectAll<RoadTailConfig>();
+        Enqueue(roadTails[0]);
 
-        List<GoldConfig> tes2 = SingletonScript<GameModel>.Instance.model.SelectAll<GoldConfig>();
-        Enqueue(tes2[1]);
+        List<GoldConfig> golds = SingletonScript<GameModel>.Instance.model.SelectAll<GoldConfig>();
+        Enqueue(golds[1]);
     }
 
     public void CheckRewards()
@@ -249,9 +247,9 @@ public class RewardManager : SingletonScript<RewardManager>
 
             if (nodeValue is RoadTailConfig && config is RoadTailConfig)
             {
-                RoadTailConfig car = nodeValue as RoadTailConfig;
+                RoadTailConfig road = nodeValue as RoadTailConfig;
                 RoadTailConfig another = config as RoadTailConfig;
-                if (car.id == another.id)
+                if (road.id == another.id)
                 {
                     contains = true;
                     break;
@@ -260,9 +258,9 @@ public class RewardManager : SingletonScript<RewardManager>
 
             if (nodeValue is GoldConfig && config is GoldConfig)
             {
-                GoldConfig car = nodeValue as GoldConfig;
+                GoldConfig gold = nodeValue as GoldConfig;
                 GoldConfig another = config as GoldConfig;
-                if (car.id == another.id)
+                if (gold.id == another.id)
                 {
                     contains = true;
                     break;
@@ -271,9 +269,9 @@ public class RewardManager : SingletonScript<RewardManager>
 
             if (nodeValue is EndlessBReward && config is EndlessBReward)
             {
-                EndlessBReward car = nodeValue as EndlessBReward;
+                EndlessBReward reward = nodeValue as EndlessBReward;
                 EndlessBReward another = config as EndlessBReward;
-                if (car.ID == another.ID)
+                if (reward.ID == another.ID)
                 {
                     contains = true;
                     break;
