@@ -222,9 +222,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.BarrierConfig GetBarrier(string id) {
-		var g = this.model.SelectAll<jalriNor.Excel.BarrierConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = this.model.SelectAll<jalriNor.Excel.BarrierConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -233,9 +233,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.SpecialBarrierConfig GetSpecialBarrier(string id) {
-		var g = this.model.SelectAll<jalriNor.Excel.SpecialBarrierConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = this.model.SelectAll<jalriNor.Excel.SpecialBarrierConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -244,9 +244,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.ChangeConfig GetChange(string id) {
-		var g = this.model.SelectAll<jalriNor.Excel.ChangeConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = this.model.SelectAll<jalriNor.Excel.ChangeConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -255,9 +255,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.SpeedUpConfig GetSpeedUp(string id) {
-		var g = this.model.SelectAll<jalriNor.Excel.SpeedUpConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = this.model.SelectAll<jalriNor.Excel.SpeedUpConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -266,8 +266,7 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public List<jalriNor.Excel.ClassicLevel> GetClassicLevels() {
-		var configs = this.model.SelectAll<jalriNor.Excel.ClassicLevel>();
-		return configs;
+		return this.model.SelectAll<jalriNor.Excel.ClassicLevel>();
 	}
 
 	public int GetMaxClassicCount() {
@@ -362,9 +361,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.LevelInfo GetLevel(string levelId) {
-		var g = model.SelectAll<jalriNor.Excel.LevelInfo>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = model.SelectAll<jalriNor.Excel.LevelInfo>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(levelId)) {
 				return v;
 			}
@@ -373,15 +372,15 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.GoldItem GetGoldItem(int id) {
-		var g = model.SelectAll<jalriNor.Excel.GoldItem>();
+		var configs = model.SelectAll<jalriNor.Excel.GoldItem>();
 		// Indexes by list position, not by key; an id outside 0..Count-1 throws.
-		return g[id];
+		return configs[id];
 	}
 
 	public jalriNor.Excel.TailConfig GetTail(string id) {
-		var g = this.model.SelectAll<jalriNor.Excel.TailConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = this.model.SelectAll<jalriNor.Excel.TailConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -390,9 +389,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.CarConfig GetCar(string id) {
-		var g = model.SelectAll<jalriNor.Excel.CarConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = model.SelectAll<jalriNor.Excel.CarConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -401,9 +400,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.RoadConfig GetRoad(string id) {
-		var g = model.SelectAll<jalriNor.Excel.RoadConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = model.SelectAll<jalriNor.Excel.RoadConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -412,9 +411,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.RoadTailConfig GetRoadTail(string id) {
-		var g = this.model.SelectAll<jalriNor.Excel.RoadTailConfig>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = this.model.SelectAll<jalriNor.Excel.RoadTailConfig>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.id.Equals(id)) {
 				return v;
 			}
@@ -442,9 +441,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.ClassicLevel GetClassicLevel(int levelIndex) {
-		var g = model.SelectAll<jalriNor.Excel.ClassicLevel>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = model.SelectAll<jalriNor.Excel.ClassicLevel>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.levelIndex == levelIndex) {
 				return v;
 			}
@@ -522,9 +521,9 @@ public class GameModel : SingletonScript<GameModel> {
 	}
 
 	public jalriNor.Excel.SpeedLevel GetSpeedLevel(int levelIndex) {
-		var g = model.SelectAll<jalriNor.Excel.SpeedLevel>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = model.SelectAll<jalriNor.Excel.SpeedLevel>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.levelIndex == levelIndex) {
 				return v;
 			}
@@ -534,9 +533,9 @@ public class GameModel : SingletonScript<GameModel> {
 
 
 	public jalriNor.Excel.WordLevel GetWordLevel(int levelIndex) {
-		var g = model.SelectAll<jalriNor.Excel.WordLevel>();
-		for (int i = 0; i < g.Count; i++) {
-			var v = g[i];
+		var configs = model.SelectAll<jalriNor.Excel.WordLevel>();
+		for (int i = 0; i < configs.Count; i++) {
+			var v = configs[i];
 			if (v.levelIndex == levelIndex) {
 				return v;
 			}
