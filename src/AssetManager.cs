@@ -30,16 +30,16 @@ public class AssetManager : SingletonScript<AssetManager>
     public IEnumerator LoadAssetBundle(int version)
     {
         string decorPath = AssetHelper.StreamingAssetsPath + ABName;
-        var enumerator1 = AssetBundleDownloader.downloadAssetBundle(decorPath, version);
-        while (enumerator1.MoveNext())
+        var download = AssetBundleDownloader.downloadAssetBundle(decorPath, version);
+        while (download.MoveNext())
         {
-            yield return enumerator1.Current;
+            yield return download.Current;
         }
         decorAB = AssetBundleDownloader.getAssetBundle(decorPath, version);
-        var enu = LoadManifest(decorAB, "all");
-        while (enu.MoveNext())
+        var manifestLoad = LoadManifest(decorAB, "all");
+        while (manifestLoad.MoveNext())
         {
-            yield return enu.Current;
+            yield return manifestLoad.Current;
         }
     }
 
