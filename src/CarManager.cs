@@ -269,7 +269,7 @@ public class CarManager : MonoBehaviour
         carTrans.transform.localPosition = Vector3.zero + new Vector3(0, behavior.carOffsetY, 0);
         carTrans.transform.localEulerAngles = Vector3.zero;
         transMainCamera.transform.localPosition = originCameraLocalPos;
-        transMainCamera.fieldOfView = 60;
+        transMainCamera.fieldOfView = GameConfig.InitFov;
 
         var anis = GetComponentsInChildren<Animator>();
         foreach (var ani in anis)
@@ -319,7 +319,7 @@ public class CarManager : MonoBehaviour
         // isFromLaunch is set.
         if (color == apperance.ColorState)
         {
-            AddSpeed(1);
+            AddSpeed(GameConfig.gasAddSpeed);
             SpeedEffect(0.5f, 60f);
             GameEventHandler.Instance.Notify(game.mode.GameEvent.CollideGas);
             MessageCenter.SendMessage("addspeed", null);
@@ -451,7 +451,7 @@ public class CarManager : MonoBehaviour
         }
         seqFov = DOTween.Sequence()
             .Append(Camera.main.DOFieldOfView(targetFov, out_time))
-            .Append(Camera.main.DOFieldOfView(60, keep_time));
+            .Append(Camera.main.DOFieldOfView(GameConfig.InitFov, keep_time));
     }
 
     /// <summary>
@@ -480,7 +480,7 @@ public class CarManager : MonoBehaviour
             seqFov.Kill();
             seqFov = null;
         }
-        transMainCamera.fieldOfView = 60;
+        transMainCamera.fieldOfView = GameConfig.InitFov;
     }
 
     public void ClassicWinFovEffect()

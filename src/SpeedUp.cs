@@ -29,9 +29,9 @@ public class SpeedUp : AbsBarrier
         base.Reset();
         // Reset puts back the default boost and clears the bridge flag, whatever the inspector
         // held.
-        speedAdd = 15;
+        speedAdd = GameConfig.SpeedUpAdd;
         speedMax = GameConfig.SpeedUpMax();
-        speedDuration = 1;
+        speedDuration = GameConfig.SpeedUpDuration;
         isBridge = false;
     }
 }
