@@ -554,9 +554,9 @@ public class LevelSection : SimpleSplineUser
             Vector3 colorScale = SingletonComponent<ThemeColorConfig>.Instance.GetBuildingColorScale(SingletonScript<GameManager>.Instance.Car.apperance.ColorState);
 
             Renderer render = dObj.GetComponentInChildren<Renderer>();
-            (render.GetMaterial() as Material).SetFloat("_FirstScale", colorScale.x);
-            (render.GetMaterial() as Material).SetFloat("_SecondScale", colorScale.y);
-            (render.GetMaterial() as Material).SetFloat("_ThirdScale", colorScale.z);
+            render.GetMaterial().SetFloat("_FirstScale", colorScale.x);
+            render.GetMaterial().SetFloat("_SecondScale", colorScale.y);
+            render.GetMaterial().SetFloat("_ThirdScale", colorScale.z);
 
             if (objChild)
             {
@@ -749,7 +749,7 @@ public class LevelSection : SimpleSplineUser
                     {
                         //左道不在最左边
                         item.barrierBallLeft = CreateBarrierOnRoad(Utils.GetBarrierName(item.leftState), item.z, LEFT_OFFSET);
-                        LoadArrow(item.leftState, item, (float)LEFT_OFFSET);
+                        LoadArrow(item.leftState, item, LEFT_OFFSET);
                     }
                     else
                     {
@@ -776,7 +776,7 @@ public class LevelSection : SimpleSplineUser
                     if (laneType == LaneType.L3)
                     {
                         item.barrierBallRight = CreateBarrierOnRoad(Utils.GetBarrierName(item.rightState), item.z, RIGHT_OFFSET);
-                        LoadArrow(item.rightState, item, (float)RIGHT_OFFSET);
+                        LoadArrow(item.rightState, item, RIGHT_OFFSET);
                     }
                     else
                     {
@@ -893,8 +893,7 @@ public class LevelSection : SimpleSplineUser
         GameObject barrier = SingletonScript<ObjectPoolMgr>.Instance.GetObj(Utils.GetBarrierName(color));
         barrier.transform.parent = this.transform;
 
-        Vector3 vec = new Vector3(0, GameConfig.BARRIER_HEIGHT, 0) + offset;
-        barrier.transform.localPosition = vec;
+        barrier.transform.localPosition = new Vector3(0, GameConfig.BARRIER_HEIGHT, 0) + offset;
         barrier.transform.forward = dir;
 
         return barrier;
@@ -904,7 +903,7 @@ public class LevelSection : SimpleSplineUser
     {
         GameObject barrier = SingletonScript<ObjectPoolMgr>.Instance.GetObj(resID);
         barrier.SetActiveRecursively(true);
-        SpecialMiss so = barrier.GetComponentInChildren<SpecialMiss>();
+        SpecialMiss miss = barrier.GetComponentInChildren<SpecialMiss>();
         PlaceBarrier(barrier, distance, offsetX);
         return barrier;
     }
@@ -1066,27 +1065,27 @@ public class LevelSection : SimpleSplineUser
                 pArray[5] = item.p5;
 
                 item.blocks.Clear();
-                int SN = -1;
+                int pairIndex = -1;
                 // Scans the adjacent pairs (p, p+1) for p in 0..4 and keeps the first pair where
                 // both flags are set. That pair index picks the block layout from BlockManager.
-                // Example: p2 and p3 set gives SN = 2.
+                // Example: p2 and p3 set gives pairIndex = 2.
                 for (int p = 0; p <= 4; ++p)
                 {
                     bool lp = pArray[p];
                     bool rp = pArray[p + 1];
                     if (lp && rp)
                     {
-                        SN = p;
+                        pairIndex = p;
                         break;
                     }
                 }
-                // When no adjacent pair is set, SN stays -1 and is still passed to
+                // When no adjacent pair is set, pairIndex stays -1 and is still passed to
                 // BlockManager.Get after the error is logged.
-                if (SN == -1)
+                if (pairIndex == -1)
                 {
                     Debug.LogError("检查LevelSection，障碍物设置错误！");
                 }
-                DecorMap decorMap = SingletonComponent<BlockManager>.Instance.Get(SN);
+                DecorMap decorMap = SingletonComponent<BlockManager>.Instance.Get(pairIndex);
                 for (int i = 0; i < decorMap.list.Count; ++i)
                 {
                     DecorInfo di = decorMap.list[i];
@@ -1220,9 +1219,9 @@ public class LevelSection : SimpleSplineUser
             Renderer[] renderres = loadedItem.go.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < renderres.Length; ++i)
             {
-                 (renderres[i].GetMaterial() as Material).SetFloat("_FirstScale", buildingScale.x);
-                (renderres[i].GetMaterial() as Material).SetFloat("_SecondScale", buildingScale.y);
-                (renderres[i].GetMaterial() as Material).SetFloat("_ThirdScale", buildingScale.z);
+                 renderres[i].GetMaterial().SetFloat("_FirstScale", buildingScale.x);
+                renderres[i].GetMaterial().SetFloat("_SecondScale", buildingScale.y);
+                renderres[i].GetMaterial().SetFloat("_ThirdScale", buildingScale.z);
             }
         }
     }
