@@ -75,17 +75,17 @@ public class PageChallengeFail : FullScreenUIForm
 	{}
     private void SetVideoSkip(bool available)
     {
-        bool skip = false;
+        bool complete = false;
         // With no levelConfig the skip button depends only on video availability; a config that is
         // not a ClassicLevel would make lc null here.
         if (null != levelConfig)
         {
             ClassicLevel lc = levelConfig as ClassicLevel;
-            skip = lc.complete;
+            complete = lc.complete;
         }
         // The skip button is hidden for a level already complete, since skipping it would gain
         // nothing.
-        gpSkipTrack.SetActive(available && !skip);
+        gpSkipTrack.SetActive(available && !complete);
     }
 
 	public override void OnClick(GameObject go)
